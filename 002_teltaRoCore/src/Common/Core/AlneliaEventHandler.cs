@@ -1,0 +1,6 @@
+namespace teltaRo.Core.Common.Core;
+
+public static class AlneliaEventHandler
+{
+    public static IAlneliaEventHandler CurrentHandler { get; set; } 
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace PropertyChanged;
+
+internal sealed class DoNotNotifyAttribute : Attribute
+{
+    public DoNotNotifyAttribute()
+    {
+    }
+}

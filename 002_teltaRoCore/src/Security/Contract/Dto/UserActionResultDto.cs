@@ -1,0 +1,9 @@
+namespace teltaRo.Core.Security.Contract.Dto
+{
+    public class UserActionResultDto : ActionResultDto
+    {
+        public bool IsValidEmail { get; set; }
+        public UserDto User { get; set; }
+
+    }
+}
