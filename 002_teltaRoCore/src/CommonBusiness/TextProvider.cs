@@ -1,6 +1,7 @@
 using MvvmCross.Base;
 using MvvmCross.Logging;
 using MvvmCross.Plugin.JsonLocalization;
+using Newtonsoft.Json;
 using teltaRo.Core.Common.Core;
 using System.Collections.Generic;
 using System.IO;

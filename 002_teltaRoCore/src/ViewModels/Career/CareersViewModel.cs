@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using MvvmCross.Commands;
 using teltaRo.Core.ViewModels.Common;
-using teltaRo.Core.Repositories;
 using teltaRo.Core.Core.ExceptionHandling;
-using teltaRo.Core.Extensions;
 using teltaRo.Core.Messages;
-using teltaRo.Core.Models;
 using System.Windows.Input;
 
 namespace teltaRo.Core.ViewModels.Career

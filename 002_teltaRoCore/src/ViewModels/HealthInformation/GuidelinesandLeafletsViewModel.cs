@@ -5,6 +5,7 @@ using System.Windows.Input;
 using teltaRo.Core.CommonBusiness.Contract.Dto;
 using teltaRo.Core.Core.ExceptionHandling;
 using teltaRo.Core.Messages;
+using teltaRo.Core.Model.Dto;
 using teltaRo.Core.ViewModels.Common;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;

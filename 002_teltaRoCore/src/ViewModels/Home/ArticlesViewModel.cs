@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using MvvmCross.Commands;
 using MvvmCross.Plugin.Messenger;
-using teltaRo.Core.Core.CommonBusiness;
 using teltaRo.Core.Core.ExceptionHandling;
 using teltaRo.Core.Home.Contract;
 using teltaRo.Core.Home.Contract.Dto;

@@ -3,7 +3,6 @@ using MvvmCross.Commands;
 using MvvmCross.Plugin.Messenger;
 using teltaRo.Core.Core.ExceptionHandling;
 using teltaRo.Core.Messages;
-using LanreRo.Core.Services;
 using Refit;
 using Xamarin.Essentials;
 using teltaRo.Core.ViewModels.Common;

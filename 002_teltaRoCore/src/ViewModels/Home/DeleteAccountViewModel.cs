@@ -6,15 +6,12 @@ using Realms;
 using MvvmCross.Commands;
 using XFMap = Xamarin.Essentials.Map;
 using Xamarin.Essentials;
-using teltaRo.Core.Class;
-using teltaRo.Core.Core.CommonBusiness;
 using teltaRo.Core.Core.ExceptionHandling;
 using teltaRo.Core.Home.Contract.Dto;
 using teltaRo.Core.Messages;
 using teltaRo.Core.ViewModels.Common;
 using teltaRo.Core.Common.Core;
 using teltaRo.Core.Common.Core.CommonBusiness;
-using teltaRo.Core.Services;
 
 namespace teltaRo.Core.ViewModels.Home
 {

@@ -1,7 +1,6 @@
 using System.Windows;
 using MvvmCross.Commands;
 using MvvmCross.Plugin.Messenger;
-using teltaRo.Core.Core.CommonBusiness;
 using teltaRo.Core.Core.ExceptionHandling;
 using teltaRo.Core.Home.Contract;
 using teltaRo.Core.Home.Contract.Dto;

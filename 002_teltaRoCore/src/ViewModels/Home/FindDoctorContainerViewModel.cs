@@ -1,16 +1,13 @@
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
 using teltaRo.Core.Common.Core.CommonBusiness;
-using teltaRo.Core.Common.Core.Resolver;
 using teltaRo.Core.Common.Session;
 using teltaRo.Core.CommonBusiness.Contract.Dto;
 using teltaRo.Core.Core.ExceptionHandling;
 using teltaRo.Core.Department.Contract.Dto;
 using teltaRo.Core.Home.Contract.Dto;
 using teltaRo.Core.Messages;
-using teltaRo.Core.Services;
 using teltaRo.Core.ViewModels.Common;
-using teltaRo.Core.ViewModels.Reservation;
 using System.Collections.Generic;
 
 namespace teltaRo.Core.ViewModels.Home

@@ -7,7 +7,6 @@ using teltaRo.Core.Localization;
 using LanreRo.Core.ViewModels.Login;
 using teltaRo.Core.Core.ExceptionHandling;
 using teltaRo.Core.ViewModels.Common;
-using teltaRo.Core.ViewModels.GuestSuites;
 using MvvmCross.Commands;
 using System.Windows.Input;
 using Xamarin.Essentials;
@@ -17,7 +16,6 @@ using teltaRo.Core.ViewModels.PCR;
 using teltaRo.Core.Security.Contract.Dto;
 using teltaRo.Core.CommonBusiness.Contract.Dto;
 using FFImageLoading;
-using teltaRo.Core.ViewModels.HealthProtocols;
 
 namespace teltaRo.Core.ViewModels.Home
 {

@@ -6,11 +6,9 @@ using System.Collections.Generic;
 using MvvmCross.Commands;
 using teltaRo.Core.CommonBusiness.Contract.Dto;
 using teltaRo.Core.Core.ExceptionHandling;
-using teltaRo.Core.Helpers;
 using teltaRo.Core.Messages;
 using teltaRo.Core.ViewModels.Common;
 using teltaRo.Core.Common.Core;
-using teltaRo.Core.Common.Core.Helpers;
 
 namespace teltaRo.Core.ViewModels.Home
 {

@@ -2,7 +2,6 @@ using MvvmCross.Navigation;
 using MvvmCross.Plugin.Messenger;
 using MvvmCross.ViewModels;
 using teltaRo.Core.Department.Contract.Dto;
-using teltaRo.Core.Department.Managers;
 using teltaRo.Core.Home.Contract.Dto;
 using System;
 using System.Collections.Generic;
@@ -10,16 +9,11 @@ using System.Linq;
 using System.Windows.Input;
 using MvvmCross.Commands;
 using teltaRo.Core.CommonBusiness.Contract.Dto;
-using teltaRo.Core.CommonBusiness.Managers;
 using teltaRo.Core.Core.ExceptionHandling;
 using System.Threading.Tasks;
-using teltaRo.Core.Helpers;
 using teltaRo.Core.Messages;
 using teltaRo.Core.ViewModels.Common;
 using teltaRo.Core.Common.Core;
-using teltaRo.Core.Common.Core.Helpers;
-using teltaRo.Core.Contact.Managers;
-using teltaRo.Core.Contact.Contract.Dto;
 
 namespace teltaRo.Core.ViewModels.Home
 {

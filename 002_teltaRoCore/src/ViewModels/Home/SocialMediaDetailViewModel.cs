@@ -1,10 +1,8 @@
 using MvvmCross.Navigation;
 using MvvmCross.Plugin.Messenger;
 using MvvmCross.ViewModels;
-using teltaRo.Core.CommonBusiness.Managers;
 using teltaRo.Core.Core.ExceptionHandling;
 using System.Collections.Generic;
-using teltaRo.Core.Helpers;
 using teltaRo.Core.Messages;
 using teltaRo.Core.ViewModels.Common;
 

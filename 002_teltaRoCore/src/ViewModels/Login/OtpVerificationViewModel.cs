@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Timers;
 using System.Windows.Input;
-using teltaRo.Core.Common.Core.AlneliaServices;
 using teltaRo.Core.Messages;
 using teltaRo.Core.Security.Contract.Dto;
 using teltaRo.Core.ViewModels.Common;

@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using System.Windows.Input;
 using LanreRo.Core.ViewModels.Login;
 using teltaRo.Core.Common.Core.CommonBusiness;
-using teltaRo.Core.Common.Core.AlneliaServices;
 using teltaRo.Core.Messages;
 using teltaRo.Core.Security.Contract.Dto;
 using teltaRo.Core.ViewModels.Common;

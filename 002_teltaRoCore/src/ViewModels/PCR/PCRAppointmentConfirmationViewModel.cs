@@ -7,7 +7,6 @@ namespace teltaRo.Core.ViewModels.PCR
     using MvvmCross.Commands;
     using MvvmCross.Plugin.Messenger;
 
-    using teltaRo.Core.Core.Common.Helper;
     using teltaRo.Core.Core.ExceptionHandling;
     using teltaRo.Core.CommonBusiness.Contract.Dto;
     using teltaRo.Core.Localization;

@@ -602,7 +602,7 @@ namespace teltaRo.Core.ViewModels.PCR
 
         if (result.IsValid)
         {
-          await NavigationService.Navigate<ViewModels.Home.PCRTestPaymentViewModel, Dictionary<string, object>>(new Dictionary<string, object>()
+          await NavigationService.Navigate<ViewModels.PCR.PCRTestPaymentViewModel, Dictionary<string, object>>(new Dictionary<string, object>()
           {
             {"url", result.url},
             {"code", result.booking_no}

@@ -1,0 +1,6 @@
+namespace teltaRo.Core.Common.Helpers
+{
+    public static class AppHelper
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace teltaRo.Core.CommonBusiness.Contract.Dto
+{
+    public enum BookingType
+    {
+        Appointment,
+        PCR
+    }
+}

@@ -1,0 +1,8 @@
+namespace teltaRo.Core.Core.Enums
+{
+    public enum eGender
+    {
+        Male,
+        Female
+    }
+}

@@ -1,0 +1,9 @@
+namespace teltaRo.Core.Core.Enums
+{
+    public enum ePaymentType
+    {
+        KNet,
+        CreditCard,
+        Insurance
+    }
+}

@@ -1,0 +1,8 @@
+namespace teltaRo.Core
+{
+    public enum OsType
+    {
+        Android,
+        iOS
+    }
+}

@@ -1,0 +1,14 @@
+namespace teltaRo.Core.Security.Contract.Dto
+{
+    public enum UserStatus
+    {
+        Active,
+        Deactivated,
+        Deleted
+    }
+
+    public enum UserType
+    {
+        Patient
+    }
+}
