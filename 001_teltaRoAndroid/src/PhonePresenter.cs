@@ -40,7 +40,7 @@ namespace teltaRo.Android
                 currentActivity.StartActivity(intent);
                 return true;
             }
-            else if (request.ViewModelType == typeof(Core.ViewModels.Home.UpdateAppViewModel))
+            else if (request.ViewModelType == typeof(Core.ViewModels.UpdateAppViewModel))
             {
                 global::Android.Content.Intent intent = this.CreateIntentForRequest(request);
                 if (request.PresentationValues != null

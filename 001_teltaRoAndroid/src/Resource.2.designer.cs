@@ -6,7 +6,6 @@ namespace teltaRo.Android {
 	/// <summary>
 	///  Wrapper class for Xamarin.Android.Resource.designer.cs
 	/// </summary>
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.2.120")]
 	public partial class Resource {
 		public partial class Attribute {
 			static Attribute() {

@@ -31,7 +31,7 @@ namespace Xamarin.Essentials
 
         public static string PickedFile { get; set; }
 
-        internal static Task Record(string kind, string text)
+        public static Task Record(string kind, string text)
         {
             var item = new HandoffItem(kind, text);
             lock (HandedItems)

@@ -1,7 +1,6 @@
 using MvvmCross.Base;
 using MvvmCross.Logging;
 using MvvmCross.Plugin.JsonLocalization;
-using Newtonsoft.Json;
 using teltaRo.Core.Common.Core;
 using System.Collections.Generic;
 using System.IO;

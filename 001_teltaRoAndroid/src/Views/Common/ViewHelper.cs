@@ -7,8 +7,6 @@ using FFImageLoading;
 using Xamarin.Essentials;
 using teltaRo.Android.Utilities;
 using FFImageLoading.Views;
-using teltaRo.Core.Models;
-using teltaRo.Core.Common.Extensions;
 using System.Net.Http;
 using teltaRo.Core.CommonBusiness.Contract.Dto;
 using teltaRo.Core.ViewModels.Common;

@@ -10,6 +10,7 @@ using AndroidX.RecyclerView.Widget;
 using CarouselView;
 using teltaRo.Android.Controls;
 using teltaRo.Android.Views.PatientsAndVisitors;
+using teltaRo.Core.Model.Dto;
 using teltaRo.Core.ViewModels.HealthInformation;
 using MvvmCross.DroidX.RecyclerView;
 using MvvmCross.Platforms.Android.Binding.BindingContext;

@@ -19,8 +19,6 @@ using Android.Graphics;
 using FFImageLoading;
 using FFImageLoading.Work;
 using static Acr.UserDialogs.UserDialogs;
-using teltaRo.Core.BusinessEntities;
-using teltaRo.Core.CoreConstants;
 using System.Runtime.CompilerServices;
 using MvvmCross.Platforms.Android.Binding.Views;
 using teltaRo.Android.Views.Achievements;

@@ -18,7 +18,6 @@ using MvvmCross.Plugin.File;
 using MvvmCross.WeakSubscription;
 using teltaRo.Android.Views.Common;
 using teltaRo.Android.Views.PatientsAndVisitors;
-using teltaRo.Core.Utilities;
 using teltaRo.Core.ViewModels.Common;
 using teltaRo.Core.ViewModels.HelpCenter;
 using teltaRo.Core.ViewModels.PatientsAndVisitors;

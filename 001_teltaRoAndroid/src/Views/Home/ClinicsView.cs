@@ -19,7 +19,6 @@ using teltaRo.Core.ViewModels.Common;
 
 using Android.Gms.Maps;
 using Android.Gms.Maps.Model;                  // Used to create map coordinates.
-using teltaRo.Core.Services.Common.Contract;
 using System.ComponentModel;
 using Java.Lang;
 using Android.Content.PM;

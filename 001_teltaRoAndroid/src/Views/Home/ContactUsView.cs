@@ -19,7 +19,6 @@ using teltaRo.Core;
 using teltaRo.Core.ViewModels.Common;
 using teltaRo.Android.Utilities;
 using teltaRo.Android.Views.Common;
-using teltaRo.Core.CustomLogger;
 using Plugin.CurrentActivity;
 using Android.Gms.Maps;
 

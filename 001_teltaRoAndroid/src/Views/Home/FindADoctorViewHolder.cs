@@ -18,7 +18,6 @@ using teltaRo.Android.Utilities;
 using teltaRo.Android.Views.Common;
 using teltaRo.Core.Department.Contract.Dto;
 using teltaRo.Core.Home.Contract.Dto;
-using teltaRo.Core.Models;
 using teltaRo.Core.ViewModels.Common;
 using teltaRo.Core.ViewModels.Home;
 using System;

@@ -247,7 +247,7 @@ namespace teltaRo.Android.Views.Home
         private void InitializeFragments()
         {
             _homeFragment = new HomeFragment();
-            _homeFragment.ViewModel = (HomeViewModel)Resolver.CurrentResolver.Resolve<IMvxViewModelLoader>().LoadViewModel(new MvxViewModelRequest(typeof(HomeViewModel)), null, null);
+            _homeFragment.ViewModel = (teltaRo.Core.ViewModels.HomeViewModel)Resolver.CurrentResolver.Resolve<IMvxViewModelLoader>().LoadViewModel(new MvxViewModelRequest(typeof(teltaRo.Core.ViewModels.HomeViewModel)), null, null);
             _requestAppointmentFragment = new RequestAppointmentFragment();
             _requestAppointmentFragment.ViewModel = (RequestAppointmentViewModel)Resolver.CurrentResolver.Resolve<IMvxViewModelLoader>().LoadViewModel(new MvxViewModelRequest(typeof(RequestAppointmentViewModel)), null, null);
             _findDoctorFragment = new FindDoctorFragment();

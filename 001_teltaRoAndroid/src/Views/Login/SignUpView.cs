@@ -7,7 +7,6 @@ using Google.Android.Material.TextField;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.Views;
 using teltaRo.Android.Views.Common;
-using teltaRo.Android.Views.Container;
 using teltaRo.Core.ViewModels.Common;
 using teltaRo.Core.ViewModels.Login;
 using Toolbar = AndroidX.AppCompat.Widget.Toolbar;

@@ -5,7 +5,6 @@ using Android.Widget;
 using AndroidX.AppCompat.Widget;
 using teltaRo.Android.Views.Common;
 using teltaRo.Core;
-using teltaRo.Core.ViewModels.Appointment;
 using teltaRo.Core.ViewModels.Common;
 using teltaRo.Core.ViewModels.PCR;
 using FFImageLoading;

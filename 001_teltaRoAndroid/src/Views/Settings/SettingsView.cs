@@ -6,7 +6,6 @@ using AndroidX.AppCompat.Widget;
 using MvvmCross.Platforms.Android.Views;
 using MvvmCross.Platforms.Android.Binding.Views;
 using MvvmCross.Binding.BindingContext;
-using teltaRo.Android.Utilities.Extenstions;
 using teltaRo.Core.ViewModels.Common;
 using teltaRo.Core.ViewModels.Settings;
 using Org.Json;
@@ -15,7 +14,6 @@ using Android.Views;
 using Android.Widget;
 using MvvmCross;
 using teltaRo.Android.Views.Common;
-using teltaRo.Core.ViewModels.Account;
 using Google.Android.Material.TextField;
 using AppCompatToolbar = AndroidX.AppCompat.Widget.Toolbar;
 

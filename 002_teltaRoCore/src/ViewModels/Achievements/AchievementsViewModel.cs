@@ -51,7 +51,7 @@ namespace teltaRo.Core.ViewModels.Achievements
             set { _images = value; RaisePropertyChanged(() => Images); }
         }
 
-        public void Init()
+        public override void Prepare()
         {
             CurrentHeading = Session.Get<HeadingDto>("SelectedHeading");
 

@@ -48,7 +48,7 @@ namespace teltaRo.Core.ViewModels.Departments
         #endregion
 
         #region /* UTILITIES */
-        public void Init()
+        public override void Prepare()
         {
             CurrentDepartment = Session.Get<DepartmentDto>("SelectedDepartment");
             if(CurrentDepartment != null)

@@ -41,7 +41,7 @@ namespace teltaRo.Core.ViewModels.Departments
         #endregion
 
         #region /* UTILITIES */
-        public void Init()
+        public override void Prepare()
         {
             CurrentHeading = Session.Get<HeadingDto>("SelectedHeading");
 

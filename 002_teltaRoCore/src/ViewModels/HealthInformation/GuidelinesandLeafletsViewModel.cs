@@ -28,7 +28,7 @@ namespace teltaRo.Core.ViewModels.HealthInformation
         #endregion
 
         #region /* UTILITIES */
-        public void Init()
+        public override void Prepare()
         {
             CurrentHeading = Session.Get<HeadingDto>("SelectedHeading");
            

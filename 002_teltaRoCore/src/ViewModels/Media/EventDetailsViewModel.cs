@@ -18,7 +18,7 @@ namespace teltaRo.Core.ViewModels.Media
            
         }
 
-        public void Init()
+        public override void Prepare()
         {
             Images = Session.Get<List<string>>(ImagesListKey);
         }

@@ -7,7 +7,7 @@ namespace teltaRo.Core.ViewModels.Media
     {
         private NewsDto _currentnews;
 
-        public void Init()
+        public override void Prepare()
         {
             Currentnews = Session.Get<NewsDto>("selectedNews");
         }

@@ -7,7 +7,7 @@ namespace teltaRo.Core.ViewModels.Media
     {
         private VideoDto _video;
 
-        public void Init()
+        public override void Prepare()
         {
             Video = Session.Get<VideoDto>(SelectedVideoKey);
         }

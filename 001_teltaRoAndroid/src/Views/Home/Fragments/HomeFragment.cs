@@ -163,7 +163,7 @@ namespace teltaRo.Android.Views.Home.Fragments
 
         public override void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater)
         {
-            inflater.Inflate(Resource.Layout.OptionsMenu_Notification, menu);
+            inflater.Inflate(Resource.Menu.OptionsMenu_Notification, menu);
 
             var itemfb = menu.FindItem(Resource.Id.action_fb);
 

@@ -45,7 +45,7 @@ namespace teltaRo.Android.Views.Home.Fragments
 
         RadioButton _rbKNet, _rbCreditCard, _rbInsurance,_rbMale,_rbFemale;
        
-        private IVvaletiPrompt Prompt => Resolver.CurrentResolver.Resolve<IVvaletiPrompt>();
+        private ICalnetroPrompt Prompt => Resolver.CurrentResolver.Resolve<ICalnetroPrompt>();
 
         public override global::Android.Views.View OnCreateView(global::Android.Views.LayoutInflater inflater, global::Android.Views.ViewGroup container, global::Android.OS.Bundle savedInstanceState)
         {

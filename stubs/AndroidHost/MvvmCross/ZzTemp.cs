@@ -1,0 +1,6 @@
+namespace MvvmCross.Plugin.File
+{
+    internal interface ITemporaryE2
+    {
+    }
+}
