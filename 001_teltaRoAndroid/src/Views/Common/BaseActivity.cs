@@ -40,7 +40,6 @@ namespace teltaRo.Android.Views.Common
         protected override void OnPause()
         {
             _messageToken?.Dispose();
-            _messageToken = null;
 
             base.OnPause();
         }

@@ -14,7 +14,6 @@ using Microsoft.AppCenter.Analytics;
 using MvvmCross.DroidX.RecyclerView;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
-using MvvmCross.Plugin.File;
 using MvvmCross.WeakSubscription;
 using teltaRo.Android.Views.Common;
 using teltaRo.Android.Views.PatientsAndVisitors;

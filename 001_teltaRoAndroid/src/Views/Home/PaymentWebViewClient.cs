@@ -15,7 +15,7 @@ namespace teltaRo.Android.Views.Home
         public override void OnPageFinished(WebView view, string url)
         {
             base.OnPageFinished(view, url);
-            _loadCommand.Execute(null);System.Console.Error.WriteLine("H1DEBUG finished " + url);
+            _loadCommand.Execute(null);
         }
     }
 }

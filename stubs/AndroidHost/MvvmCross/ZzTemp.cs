@@ -1,6 +1,0 @@
-namespace MvvmCross.Plugin.File
-{
-    internal interface ITemporaryE2
-    {
-    }
-}
