@@ -574,7 +574,7 @@ namespace AndroidX.RecyclerView.Widget
             if (_layoutPosted)
                 return;
             _layoutPosted = true;
-            AndroidHost.Post(() =>
+            AndroidHost.PostFrame(() =>
             {
                 _layoutPosted = false;
                 RemoveAllViews();

@@ -46,8 +46,11 @@ namespace Microsoft.AppCenter.Crashes
 
         public static IList<(Exception Exception, IDictionary<string, string> Properties)> TrackedErrors { get; } = new List<(Exception, IDictionary<string, string>)>();
 
-        public static void TrackError(Exception exception, IDictionary<string, string> properties = null, params ErrorAttachmentLog[] attachments) =>
-            TrackedErrors.Add((exception, properties));
+        public static void TrackError(Exception exception, IDictionary<string, string> properties = null, params ErrorAttachmentLog[] attachments)
+        {
+            lock (TrackedErrors)
+                TrackedErrors.Add((exception, properties));
+        }
     }
 }
 

@@ -1,6 +1,7 @@
 // Stand-in for the Firebase bindings (Firebase, Firebase.Installations, Firebase.Messaging): no Google servers here, so the
 // installation token is made on the device, topic subscriptions are kept, and a push message reaches the app's messaging
-// service when the device delivers one (FirebaseMessagingService.Deliver), on the UI thread as Android runs services.
+// service when the device delivers one (FirebaseMessagingService.Deliver), as does a new registration token (NewToken), on the UI
+// thread as Android runs services.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -92,10 +93,15 @@ namespace Firebase.Messaging
         }
 
         // The device receives a push: the app's messaging service gets it.
-        public static void Deliver(RemoteMessage message) => AndroidHost.Post(() =>
+        public static void Deliver(RemoteMessage message) => Run(service => service.OnMessageReceived(message));
+
+        // Firebase gives the device a new registration token: the app's messaging service gets it.
+        public static void NewToken(string token) => Run(service => service.OnNewToken(token));
+
+        private static void Run(Action<FirebaseMessagingService> call) => AndroidHost.Post(() =>
         {
             var service = AndroidHost.App.GetTypes().Single(t => typeof(FirebaseMessagingService).IsAssignableFrom(t));
-            ((FirebaseMessagingService)Activator.CreateInstance(service)).OnMessageReceived(message);
+            call((FirebaseMessagingService)Activator.CreateInstance(service));
         });
     }
 }

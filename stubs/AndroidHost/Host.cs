@@ -3,7 +3,7 @@
 // Back and Finish return to the one below, with the lifecycle calls Android makes). Implicit intents go to the other apps
 // through Xamarin.Essentials' Handoff record; so do posted notifications. The device (and tests) drive the app from their
 // own thread with Run, then WaitForIdle until no work is queued and no async-void operation is still running (one waiting
-// for the answer to an open dialog does not count).
+// for the answer to an open dialog does not count); views are laid out in a frame drawn once the UI thread is quiet.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -27,6 +27,7 @@ namespace Android.App
         private static readonly UiThread Ui = new UiThread();
         private static readonly List<Activity> Stack = new List<Activity>();
         private static readonly List<Dialog> OpenDialogs = new List<Dialog>();
+        private static readonly List<Action> Frame = new List<Action>();
 
         public static Assembly App { get; private set; }
 
@@ -60,8 +61,10 @@ namespace Android.App
         // Permissions the user has not granted (everything else is granted).
         public static HashSet<string> DeniedPermissions { get; } = new HashSet<string>();
 
-        // No work queued, and no async-void operation running unless it waits for the user to answer a dialog.
-        public static bool IsIdle => Ui.IsIdle(Dialogs.Length > 0 || UserDialogs.OpenDialogs.Length > 0);
+        // No work queued nor views to lay out, and no async-void operation running unless it waits for the user to answer a dialog.
+        public static bool IsIdle => Frame.Count == 0 && Quiet;
+
+        private static bool Quiet => Ui.IsIdle(Dialogs.Length > 0 || UserDialogs.OpenDialogs.Length > 0);
 
         // Starts the app as the launcher does: its MainLauncher activity, in a fresh task (earlier activities and dialogs are gone).
         public static void Start(Assembly app)
@@ -81,19 +84,36 @@ namespace Android.App
 
         public static void Post(Action action) => Ui.Post(_ => action(), null);
 
-        // Waits until the app has been idle for a moment.
+        // Android lays views out in its next frame, well after the work queued now (e.g. by a load on another thread); here the
+        // next frame comes once the app has been quiet for a moment.
+        public static void PostFrame(Action action)
+        {
+            lock (Frame)
+                Frame.Add(action);
+        }
+
+        // Waits until the app has been idle for a moment, drawing the frames due.
         public static bool WaitForIdle(TimeSpan timeout)
         {
             var clock = Stopwatch.StartNew();
             var idleSince = TimeSpan.MinValue;
             while (clock.Elapsed < timeout)
             {
-                if (!IsIdle)
+                if (!Quiet)
                     idleSince = TimeSpan.MinValue;
                 else if (idleSince == TimeSpan.MinValue)
                     idleSince = clock.Elapsed;
                 else if (clock.Elapsed - idleSince > TimeSpan.FromMilliseconds(50))
-                    return true;
+                {
+                    lock (Frame)
+                    {
+                        if (Frame.Count == 0)
+                            return true;
+                        Frame.ForEach(Post);
+                        Frame.Clear();
+                    }
+                    idleSince = TimeSpan.MinValue;
+                }
                 Thread.Sleep(5);
             }
             return false;

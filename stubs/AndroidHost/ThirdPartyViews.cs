@@ -104,9 +104,11 @@ namespace Com.Goodiebag.Pinview
             get => string.Concat(Boxes.Select(b => b.Text));
             set
             {
+                // As the user does: the pin cleared, then typed digit by digit (so only a full pin counts as entered).
                 var boxes = Boxes.ToList();
-                for (var i = 0; i < boxes.Count; i++)
-                    boxes[i].Text = value != null && i < value.Length ? value[i].ToString() : "";
+                boxes.ForEach(b => b.Text = "");
+                for (var i = 0; i < boxes.Count && i < value?.Length; i++)
+                    boxes[i].Text = value[i].ToString();
             }
         }
 

@@ -17,16 +17,20 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.Widget;
 using Com.Goodiebag.Pinview;
+using Firebase.Messaging;
 using Google.Android.Material.Navigation;
 using Google.Android.Material.Tabs;
 using Microsoft.AspNetCore.Builder;
+using MvvmCross.Views;
+using Xamarin.Essentials;
 
 namespace Stubs.Device
 {
     public static class Program
     {
         private static readonly TimeSpan Patience = TimeSpan.FromSeconds(30);
-        private static int _requests;
+        private static readonly FieldInfo TimerElapsed = typeof(System.Timers.Timer).GetField("_onIntervalElapsed", BindingFlags.Instance | BindingFlags.NonPublic);
+        private static int _requests, _answered;
 
         public static void Main()
         {
@@ -44,8 +48,14 @@ namespace Stubs.Device
                 ShouldListenTo = source => source.Name == "System.Net.Http",
                 Sample = (ref ActivityCreationOptions<ActivityContext> options) => ActivitySamplingResult.AllData,
                 ActivityStarted = request => Interlocked.Increment(ref _requests),
-                ActivityStopped = request => Interlocked.Decrement(ref _requests)
+                ActivityStopped = request =>
+                {
+                    Interlocked.Increment(ref _answered);
+                    Interlocked.Decrement(ref _requests);
+                }
             });
+            // The app's documents (on Android, its files folder) are kept in its data folder.
+            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Directory.CreateDirectory(Xamarin.Essentials.FileSystem.AppDataDirectory).FullName);
             AndroidHost.Start(Assembly.Load("teltaRo.Android"));
             var screen = new Screen();
             string error = null;
@@ -71,14 +81,16 @@ namespace Stubs.Device
             server?.StopAsync().Wait();
         }
 
-        // Idle as the user sees it: the UI thread has settled, no request to the server is under way (the app starts some loads
-        // with Task.Run, off the UI thread) and no progress is shown, unless a dialog waits for the user.
+        // Idle as the user sees it: the UI thread has settled, no request to the server is under way or was answered meanwhile (the
+        // app starts some loads with Task.Run, off the UI thread, and handles the answer there) and no progress is shown, unless a
+        // dialog waits for the user.
         private static bool Settle()
         {
             var clock = Stopwatch.StartNew();
             while (clock.Elapsed < Patience)
             {
-                if (AndroidHost.WaitForIdle(Patience - clock.Elapsed) && Volatile.Read(ref _requests) == 0
+                var answered = Volatile.Read(ref _answered);
+                if (AndroidHost.WaitForIdle(Patience - clock.Elapsed) && Volatile.Read(ref _requests) == 0 && Volatile.Read(ref _answered) == answered
                     && (UserDialogs.LoadingTitle == null || AndroidHost.Dialogs.Length + UserDialogs.OpenDialogs.Length > 0) && AndroidHost.IsIdle)
                     return true;
                 Thread.Sleep(20);
@@ -126,8 +138,25 @@ namespace Stubs.Device
                 case "back":
                     AndroidHost.Back();
                     break;
+                case "reload":
+                    var web = Screen.Find(words[1]) as Android.Webkit.WebView ?? throw new ArgumentException("no web view " + words[1] + " on screen");
+                    web.LoadUrl(web.Url);
+                    break;
+                case "push":
+                    var push = line.Substring(5).Split('|');
+                    FirebaseMessagingService.Deliver(new RemoteMessage(push[0], push[1], push.Skip(2).Select(p => p.Split('=')).ToDictionary(p => p[0], p => p[1])));
+                    break;
+                case "token":
+                    FirebaseMessagingService.NewToken(words[1]);
+                    break;
+                case "deny":
+                    Permissions.Status[typeof(Permissions).GetNestedType(words[1])] = Permissions.RequestAnswer = PermissionStatus.Denied;
+                    break;
+                case "wait":
+                    Wait(double.Parse(words[1], CultureInfo.InvariantCulture) * 1000);
+                    break;
                 default:
-                    throw new ArgumentException("unknown action " + words[0] + " (tap, type, pick, menu, nav, ok, cancel, date, back, quit)");
+                    throw new ArgumentException("unknown action " + words[0] + " (tap, type, pick, menu, nav, ok, cancel, date, back, reload, push, token, deny, wait, quit)");
             }
         }
 
@@ -201,6 +230,21 @@ namespace Stubs.Device
                     var item = ((ViewGroup)view).GetChildAt(i);
                     Click(Screen.All(item).FirstOrDefault(v => v.HasOnClickListeners) ?? item);
                     break;
+            }
+        }
+
+        // Time passing at once: the running timers of the shown screen's ViewModel tick, on the UI thread, as often as they would in
+        // that time (restarted first, so that no tick of the real clock comes between).
+        private static void Wait(double milliseconds)
+        {
+            var viewModel = (AndroidHost.Top as IMvxView)?.ViewModel;
+            var fields = viewModel?.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) ?? new FieldInfo[0];
+            foreach (var timer in fields.Select(f => f.GetValue(viewModel)).OfType<System.Timers.Timer>().Where(t => t.Enabled))
+            {
+                timer.Stop();
+                timer.Start();
+                for (var t = timer.Interval; t <= milliseconds && timer.Enabled; t += timer.Interval)
+                    ((System.Timers.ElapsedEventHandler)TimerElapsed.GetValue(timer))?.Invoke(timer, new System.Timers.ElapsedEventArgs(DateTime.Now));
             }
         }
 

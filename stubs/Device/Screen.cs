@@ -1,8 +1,8 @@
 // Stand-in for the Android device's screen, as text: the top activity and the fragments shown in it ("(rtl)" when its window
 // is right-to-left), the options menu, open dialogs (alerts, confirms, date pickers, loading), new toasts, what the app handed
-// to other apps and crashes since the last screen, then each shown view: "<id name> <type> "<text>" <flags>" ("-" for a view
-// without id; containers only when they have an id and flags), with the rows of lists, spinners, tab bars, bottom navigation
-// and carousels ("*" the selected one).
+// to other apps, crashes and the errors tracked through AppCenter since the last screen, then each shown view: "<id name> <type>
+// "<text>" <flags>" ("-" for a view without id; containers only when they have an id and flags, images without id only with
+// flags), with the rows of lists, spinners, tab bars, bottom navigation and carousels ("*" the selected one).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,6 +10,7 @@ using System.Text;
 using Acr.UserDialogs;
 using Android.App;
 using Android.Content;
+using Android.Gms.Maps;
 using Android.Views;
 using Android.Webkit;
 using Android.Widget;
@@ -19,6 +20,7 @@ using AndroidX.RecyclerView.Widget;
 using Com.Goodiebag.Pinview;
 using Google.Android.Material.Navigation;
 using Google.Android.Material.Tabs;
+using Microsoft.AppCenter.Crashes;
 using Xamarin.Essentials;
 
 namespace Stubs.Device
@@ -29,6 +31,7 @@ namespace Stubs.Device
         private int _toasts;
         private int _handed;
         private int _crashes;
+        private int _tracked;
 
         public static View Decor => AndroidHost.Top?.Window.DecorView;
 
@@ -41,12 +44,13 @@ namespace Stubs.Device
 
         public static int Id(string name) => name == null ? 0 : Application.Context.Resources.GetIdentifier(name, "id", null);
 
-        // The first shown view with this id name, else of this type, else with this text.
+        // The first shown view with this id name, else of this type, else with this text or an image source ending so.
         public static View Find(string name)
         {
             var id = Id(name);
             var shown = All(Decor).Where(v => v.IsShown).ToList();
-            return shown.FirstOrDefault(v => id != 0 && v.Id == id) ?? shown.FirstOrDefault(v => v.GetType().Name == name || name.Length > 0 && (v as TextView)?.Text == name);
+            return shown.FirstOrDefault(v => id != 0 && v.Id == id) ?? shown.FirstOrDefault(v => v.GetType().Name == name
+                || name.Length > 0 && ((v as TextView)?.Text == name || (v as ImageView)?.Drawable?.ToString().EndsWith(name) == true));
         }
 
         public static string Name(int id)
@@ -126,6 +130,9 @@ namespace Stubs.Device
             lock (AndroidHost.Crashes)
                 foreach (var crash in Since(AndroidHost.Crashes.ToArray(), ref _crashes))
                     _text.Append("crash ").Append(crash.GetType().Name).Append(": ").Append(Flat(crash.Message)).Append('\n');
+            lock (Crashes.TrackedErrors)
+                foreach (var tracked in Since(Crashes.TrackedErrors.ToArray(), ref _tracked))
+                    _text.Append("tracked ").Append(tracked.Exception.GetType().Name).Append(": ").Append(Flat(tracked.Exception.Message)).Append('\n');
             Line(Decor);
             return _text.ToString();
         }
@@ -141,7 +148,8 @@ namespace Stubs.Device
             var rows = Rows(view, out var selected);
             var text = view is Pinview pin ? pin.Value : (view as TextView)?.Text;
             var flags = Flags(view);
-            if (rows != null || !string.IsNullOrEmpty(text) || view.Id != View.NoId && (!(view is ViewGroup) || flags.Length > 0))
+            if (rows != null || !string.IsNullOrEmpty(text) || view.Id != View.NoId && (!(view is ViewGroup) || flags.Length > 0)
+                || view is ImageView && flags.Length > 0)
                 _text.Append(Name(view.Id)).Append(' ').Append(view.GetType().Name).Append(text == null ? "" : " \"" + Flat(text) + "\"").Append(flags).Append('\n');
             if (rows != null)
                 for (var i = 0; i < rows.Count; i++)
@@ -166,6 +174,9 @@ namespace Stubs.Device
                 flags.Append(" img=").Append(image.Drawable);
             if (view is WebView web && web.Url != null)
                 flags.Append(" url=").Append(web.Url);
+            if (AndroidHost.Top?.FragmentManager.FindFragmentById(view.Id) is MapFragment map)
+                foreach (var marker in map.Map.Markers)
+                    flags.Append(FormattableString.Invariant($" marker={marker.Position.Latitude},{marker.Position.Longitude} \"{marker.Title}\""));
             if (view is Toolbar toolbar)
                 flags.Append(toolbar.Title == null ? "" : " title=\"" + toolbar.Title + "\"").Append(toolbar.NavigationIcon == null ? "" : " nav=" + toolbar.NavigationIcon);
             return flags.ToString();

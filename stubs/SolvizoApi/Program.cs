@@ -1,5 +1,6 @@
 // Stand-in for the hospital's REST API server: serves every route ISolvizoApi declares (under /api) from an in-memory Store,
-// plus the files its content points at (/files/...) and the KNet payment page of a booking (/payment/{no}).
+// plus the files its content points at (/files/...), the website's PDFs (/pdf/...) and the KNet payment page of a booking
+// (/payment/{no}).
 using System;
 using System.Linq;
 using System.Net;
@@ -64,6 +65,7 @@ namespace Stubs.SolvizoApi
                 });
             }
             app.MapGet("/files/{**path}", (string path, Store store) => { lock (store) return store.File(path); });
+            app.MapGet("/pdf/{name}", (string name, Store store) => { lock (store) return store.File(name); });
             app.MapGet("/payment/{no}", (string no, Store store) => { lock (store) return store.PaymentPage(no); });
             app.Start();
             return app;

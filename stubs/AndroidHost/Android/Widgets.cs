@@ -422,7 +422,7 @@ namespace Android.Widget
             if (_layoutPosted)
                 return;
             _layoutPosted = true;
-            AndroidHost.Post(() =>
+            AndroidHost.PostFrame(() =>
             {
                 _layoutPosted = false;
                 Layout();

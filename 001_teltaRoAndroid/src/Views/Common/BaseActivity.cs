@@ -8,6 +8,7 @@ using teltaRo.Android.Utilities;
 using teltaRo.Core.Common.Core;
 using teltaRo.Core.Common.Core.CommonBusiness;
 using teltaRo.Core.Messages;
+using teltaRo.Core.ViewModels.Common;
 
 namespace teltaRo.Android.Views.Common
 {
@@ -35,6 +36,8 @@ namespace teltaRo.Android.Views.Common
             base.OnResume();
 
             _messageToken = Resolver.CurrentResolver.Resolve<IMvxMessenger>().SubscribeOnMainThread<BackgroundActivityMessage>(OnBackgroundActivity);
+            if (BaseViewModel.CheckAppVersion && ViewModel is BaseViewModel viewModel)
+                viewModel.CheckAppVersionCommand.Execute(null);
         }
 
         protected override void OnPause()

@@ -100,7 +100,7 @@ namespace teltaRo.Android.Views.HelpCenter
         {
             if (e.PropertyName == nameof(ViewModel.PatientInformations))
             {
-                (_lstHelpCenter.Adapter as CustomListAdapter).NotifyDataSetChanged();
+                (_lstHelpCenter.Adapter as HelpCenterListAdapter).NotifyDataSetChanged();
             }
         }
 

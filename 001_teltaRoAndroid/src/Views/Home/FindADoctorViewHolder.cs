@@ -43,6 +43,10 @@ namespace teltaRo.Android.Views.Home
             lblPhysicianName = itemView.FindViewById<TextView>(Resource.Id.lblPhysicianName);
             lblPhysicianSpeciality = itemView.FindViewById<TextView>(Resource.Id.lblPhysicianSpeciality);
             btnBookAppointment = itemView.FindViewById<Button>(Resource.Id.btnBookAppointment);
+            btnBookAppointment.Click += (sender, e) =>
+            {
+                _vm.RequestAppointmentCommand.Execute(DataContext);
+            };
         }
         public void Configure()
         {
@@ -79,11 +83,6 @@ namespace teltaRo.Android.Views.Home
                 btnBookAppointment.Text = "Book Appointment";
 
             }
-
-            btnBookAppointment.Click += (sender, e) =>
-            {
-                _vm.RequestAppointmentCommand.Execute(item);
-            };
         }
 
     }

@@ -236,7 +236,6 @@ namespace teltaRo.Android.Views.Home
 
             if (string.IsNullOrEmpty(json))
                 return;
-            ViewModel.KeyDataService.Save<string>(BaseViewModel.FcmTokenKey, json);
             ViewModel.UpdateFcmTokenCommand.Execute();
         }
 

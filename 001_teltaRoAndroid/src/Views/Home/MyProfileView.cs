@@ -190,6 +190,11 @@ namespace teltaRo.Android.Views.Home
                     _edtxtCivilId.Enabled = false;
                 } 
             }
+            if (e.PropertyName == nameof(ViewModel.Gender))
+            {
+                _rbFemale.Checked = ViewModel.Gender == "Female";
+                _rbMale.Checked = !_rbFemale.Checked;
+            }
 
 
         }

@@ -105,6 +105,12 @@ namespace teltaRo.Core.ViewModels.Common
         {
         }
 
+        public override void ViewDestroy(bool viewFinishing = true)
+        {
+            if (viewFinishing)
+                Dispose();
+        }
+
         public string Title { get; set; }
 
         #region Properties
@@ -318,7 +324,7 @@ namespace teltaRo.Core.ViewModels.Common
         {
             if (CurrentUser == null || CurrentUser.Id == 0)
             {
-                await Prompt.AlertAsync(IsArabic ? "RequestAccount" : "Please login to view account.", "", "OK");
+                await Prompt.AlertAsync(IsArabic ? "يرجى تسجيل الدخول لعرض الحساب." : "Please login to view account.", "", "OK");
                 await NavigationService.Navigate<LoginViewModel>();
                 return false;
             }
@@ -435,7 +441,12 @@ namespace teltaRo.Core.ViewModels.Common
 
         public async void DoPatientRecordsCommand()
         {
-            if (String.IsNullOrEmpty(CurrentUser.CivilId))
+            if (CurrentUser == null || CurrentUser.Id == 0)
+            {
+                await Prompt.AlertAsync(IsArabic ? "يرجى تسجيل الدخول لعرض السجلات الطبية." : "Please login to view patient records.", "", "OK");
+                await NavigationService.Navigate<LoginViewModel>();
+            }
+            else if (String.IsNullOrEmpty(CurrentUser.CivilId))
             {
                 await Prompt.AlertAsync(TextSource.GetText("msgCivilIdMissingPrompt"), "", "OK");
                 await NavigationService.Navigate<MyProfileViewModel>();

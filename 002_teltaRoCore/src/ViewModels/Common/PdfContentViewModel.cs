@@ -93,7 +93,7 @@ namespace teltaRo.Core.ViewModels.Common
                         Directory.CreateDirectory(path);
                     }
 
-                    var uri = new Uri(ContentUrl);
+                    var uri = new Uri(new Uri(Environment.GetEnvironmentVariable("TELTARO_API_URL") ?? ContentUrl), new Uri(ContentUrl).PathAndQuery);
                     var pdfBytes = await new WebClient().DownloadDataTaskAsync(uri);
 
                     using var pdfFile = new FileStream(localPath, FileMode.Create);

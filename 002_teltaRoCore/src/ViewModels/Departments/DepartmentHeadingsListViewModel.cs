@@ -35,7 +35,7 @@ namespace teltaRo.Core.ViewModels.Departments
         {
             _imageClickToken = Messenger.Subscribe<ImageClickedMessage>((message) =>
             {
-                if (string.IsNullOrEmpty(message.ImageUrl))
+                if (string.IsNullOrEmpty(message.ImageUrl) || DeviceInfo.Platform == DevicePlatform.Android)
                     return;
 
                 ImageUrl = message.ImageUrl;

@@ -108,6 +108,7 @@ namespace teltaRo.Core.ViewModels.Home
                 {
                     realm.RemoveAll();
                 });
+                KeyDataService.Save<string>(BaseViewModel.AppLanguageKey, l);
             }
             catch (Exception)
             {

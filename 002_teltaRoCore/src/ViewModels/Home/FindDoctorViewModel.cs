@@ -179,6 +179,7 @@ namespace teltaRo.Core.ViewModels.Home
             }
             else
             {
+                BaseAppSession.Current.Add("SelectedDoctor", physician);
                 await NavigationService.Navigate<RequestAppointmentContainerViewModel>();
             }
         }

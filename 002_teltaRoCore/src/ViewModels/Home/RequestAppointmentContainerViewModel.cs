@@ -9,6 +9,7 @@ using teltaRo.Core.Core.ExceptionHandling;
 using teltaRo.Core.Messages;
 using teltaRo.Core.ViewModels.Common;
 using teltaRo.Core.Common.Core;
+using teltaRo.Core.Home.Contract.Dto;
 
 namespace teltaRo.Core.ViewModels.Home
 {
@@ -32,7 +33,7 @@ namespace teltaRo.Core.ViewModels.Home
         public RequestAppointmentViewModel GetRequestAppointmentViewModel()
         {
             var loader = Resolver.CurrentResolver.Resolve<IMvxViewModelLoader>();
-            Dictionary<string, object> dictionary = new Dictionary<string, object>();
+            Dictionary<string, object> dictionary = new Dictionary<string, object> { { "id", Session.Get<PhysicianDto>("SelectedDoctor").Id } };
             CurrentRequestAppointmentVM = (RequestAppointmentViewModel)loader.LoadViewModel<Dictionary<string, object>>(new MvxViewModelRequest(typeof(RequestAppointmentViewModel)), dictionary, null, null);
             return CurrentRequestAppointmentVM;
         }

@@ -203,8 +203,8 @@ namespace teltaRo.Core.ViewModels.Home
                     PhysicianId = 0;
                 }
 
-                RaisePropertyChanged(() => PreferredDoctor);
                 RaisePropertyChanged(() => this.Department);
+                RaisePropertyChanged(() => PreferredDoctor);
                 RaisePropertyChanged(() => SelectedPaymentType);
                 RaisePropertyChanged(() => InsuranceCompanyName);
                 RaisePropertyChanged(() => InsuranceMembershipNo);
@@ -437,10 +437,7 @@ namespace teltaRo.Core.ViewModels.Home
         }
         public void DoLoadCommand()
         {
-            Task.Run(() =>
-            {
-                DoLoad();
-            });
+            DoLoad();
         }
         public async void DoLoad()
         {

@@ -142,7 +142,7 @@ namespace teltaRo.Core.ViewModels.Login
                 if (result.Status == 0)
                 {
                     Session.Add(CurrentUserKey, result.User);
-                    KeyDataService.Save("CurrentUser", User);
+                    KeyDataService.Save("CurrentUser", result.User);
                     await NavigationService.Navigate<MainViewModel>(null);
                 }
             }
