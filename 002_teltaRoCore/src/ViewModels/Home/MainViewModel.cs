@@ -192,6 +192,7 @@ namespace teltaRo.Core.ViewModels.Home
             }
             Builder.LoadResources(Language.LangCode);
             SelectedAppLanguage = Language;
+            SelectedLanguage = Language.LangName;
             await RaisePropertyChanged(() => TextSource);
             KeyDataService.Save(BaseViewModel.SelectedLanguageKey, Language);
             KeyDataService.Save(BaseViewModel.AppLanguageKey, SelectedLanguage);
