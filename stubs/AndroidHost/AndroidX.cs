@@ -435,14 +435,6 @@ namespace AndroidX.AppCompat.App
         {
         }
 
-        public virtual void OnDrawerSlide(View drawerView, float slideOffset)
-        {
-        }
-
-        public virtual void OnDrawerStateChanged(int newState)
-        {
-        }
-
         // The indicator's look follows the drawer; nothing is drawn.
         public void SyncState()
         {
@@ -462,17 +454,14 @@ namespace AndroidX.DrawerLayout.Widget
         {
         }
 
-        public int ScrimColor { get; private set; }
-
-        public void SetScrimColor(int color) => ScrimColor = color;
+        // The scrim is drawing only.
+        public void SetScrimColor(int color)
+        {
+        }
 
         public void AddDrawerListener(IDrawerListener listener) => _listeners.Add(listener);
 
-        public void RemoveDrawerListener(IDrawerListener listener) => _listeners.Remove(listener);
-
         public bool IsDrawerOpen(int drawerGravity) => _open.Contains(FindDrawer(drawerGravity));
-
-        public bool IsDrawerOpen(View drawer) => _open.Contains(drawer);
 
         public void OpenDrawer(int gravity)
         {
@@ -521,10 +510,6 @@ namespace AndroidX.DrawerLayout.Widget
             void OnDrawerClosed(View drawerView);
 
             void OnDrawerOpened(View drawerView);
-
-            void OnDrawerSlide(View drawerView, float slideOffset);
-
-            void OnDrawerStateChanged(int newState);
         }
     }
 }
@@ -535,7 +520,6 @@ namespace AndroidX.RecyclerView.Widget
     public class RecyclerView : ViewGroup
     {
         private Adapter _adapter;
-        private LayoutManager _layoutManager;
         private bool _layoutPosted;
 
         public RecyclerView(Context context) : base(context)
@@ -556,11 +540,11 @@ namespace AndroidX.RecyclerView.Widget
             RequestLayout();
         }
 
-        public LayoutManager GetLayoutManager() => _layoutManager;
+        // Layout managers, animations and decorations are drawing only: items are children in order.
+        public void SetLayoutManager(LayoutManager layout)
+        {
+        }
 
-        public void SetLayoutManager(LayoutManager layout) => _layoutManager = layout;
-
-        // Animations and decorations are drawing only.
         public void SetItemAnimator(ItemAnimator animator)
         {
         }
@@ -645,10 +629,7 @@ namespace AndroidX.RecyclerView.Widget
     {
         public GridLayoutManager(Context context, int spanCount) : base(context, Vertical, false)
         {
-            SpanCount = spanCount;
         }
-
-        public int SpanCount { get; }
     }
 
     public class DefaultItemAnimator : RecyclerView.ItemAnimator
@@ -699,30 +680,27 @@ namespace AndroidX.Core.App
     {
         public class Builder : Java.Lang.Object
         {
-            private readonly string _channelId;
             private string _title;
             private string _text;
-            private PendingIntent _contentIntent;
 
             public Builder(Context context, string channelId)
             {
-                _channelId = channelId;
             }
 
             public Builder SetContentTitle(string title) => With(() => _title = title);
 
             public Builder SetContentText(string text) => With(() => _text = text);
 
-            public Builder SetContentIntent(PendingIntent intent) => With(() => _contentIntent = intent);
+            // The tap, sound, icon and auto-cancel are the system UI's; nothing is tapped, drawn or played.
+            public Builder SetContentIntent(PendingIntent intent) => this;
 
-            // Sound, icon and auto-cancel are the system UI's; nothing is drawn or played.
             public Builder SetAutoCancel(bool autoCancel) => this;
 
             public Builder SetSound(Android.Net.Uri sound) => this;
 
             public Builder SetSmallIcon(int icon) => this;
 
-            public Notification Build() => new Notification(_channelId, _title, _text, _contentIntent);
+            public Notification Build() => new Notification(_title, _text);
 
             private Builder With(Action set)
             {

@@ -1,5 +1,5 @@
-// Stand-in for Microsoft.AppCenter (AppCenter, Crashes, Analytics): no AppCenter service here; what the app starts,
-// reports and tracks is kept in lists the device and tests can read.
+// Stand-in for Microsoft.AppCenter (AppCenter, Crashes, Analytics): no AppCenter service here; the errors the app
+// reports are kept in a list the device reads.
 using System;
 using System.Collections.Generic;
 
@@ -7,12 +7,8 @@ namespace Microsoft.AppCenter
 {
     public static class AppCenter
     {
-        public static IList<Type> StartedServices { get; } = new List<Type>();
-
         public static void Start(string appSecret, params Type[] services)
         {
-            foreach (var service in services)
-                StartedServices.Add(service);
         }
     }
 }
@@ -23,19 +19,10 @@ namespace Microsoft.AppCenter.Crashes
     {
     }
 
+    // Attachments go with crash reports, and none is sent from here.
     public class ErrorAttachmentLog
     {
-        private ErrorAttachmentLog(string text, string fileName)
-        {
-            Text = text;
-            FileName = fileName;
-        }
-
-        public string Text { get; }
-
-        public string FileName { get; }
-
-        public static ErrorAttachmentLog AttachmentWithText(string text, string fileName) => new ErrorAttachmentLog(text, fileName);
+        public static ErrorAttachmentLog AttachmentWithText(string text, string fileName) => new ErrorAttachmentLog();
     }
 
     public delegate IEnumerable<ErrorAttachmentLog> GetErrorAttachmentsCallback(ErrorReport report);
@@ -58,8 +45,5 @@ namespace Microsoft.AppCenter.Analytics
 {
     public static class Analytics
     {
-        public static IList<(string Name, IDictionary<string, string> Properties)> TrackedEvents { get; } = new List<(string, IDictionary<string, string>)>();
-
-        public static void TrackEvent(string name, IDictionary<string, string> properties = null) => TrackedEvents.Add((name, properties));
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Material Components binding (Google.Android.Material): bottom navigation (a menu from the layout's
 // local:menu; the device taps an item by setting SelectedItemId, which raises ItemSelected as a tap does), tabs set up
-// from a view pager (the device taps one with GetTabAt(i).Select()), the navigation view and the text input views.
+// from a view pager (the device taps one with GetTabAt(i).Select()) and the text input views.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -53,13 +53,6 @@ namespace Google.Android.Material.Navigation
             public IMenuItem Item { get; }
         }
     }
-
-    public class NavigationView : FrameLayout
-    {
-        public NavigationView(Context context) : base(context)
-        {
-        }
-    }
 }
 
 namespace Google.Android.Material.BottomNavigation
@@ -93,19 +86,17 @@ namespace Google.Android.Material.Tabs
         {
             _tabs.Clear();
             for (var i = 0; i < viewPager.Adapter.Count; i++)
-                _tabs.Add(new Tab(this, viewPager, i, viewPager.Adapter.GetPageTitleFormatted(i)?.ToString()));
+                _tabs.Add(new Tab(viewPager, i, viewPager.Adapter.GetPageTitleFormatted(i)?.ToString()));
             viewPager.CurrentItemChanged += position => SelectedTabPosition = position;
             SelectedTabPosition = viewPager.CurrentItem;
         }
 
         public class Tab : Java.Lang.Object
         {
-            private readonly TabLayout _parent;
             private readonly ViewPager _viewPager;
 
-            internal Tab(TabLayout parent, ViewPager viewPager, int position, string text)
+            internal Tab(ViewPager viewPager, int position, string text)
             {
-                _parent = parent;
                 _viewPager = viewPager;
                 Position = position;
                 Text = text;
@@ -114,8 +105,6 @@ namespace Google.Android.Material.Tabs
             public int Position { get; }
 
             public string Text { get; }
-
-            public bool IsSelected => _parent.SelectedTabPosition == Position;
 
             public void Select() => _viewPager.CurrentItem = Position;
         }

@@ -1,7 +1,7 @@
-// Stand-in for the third-party Android views and helpers the app uses: CarouselView (and EDMTDev's listener namespace),
-// Com.Goodiebag.Pinview, PhotoView (ImageViews.Photo), FFImageLoading's Android side (Into, ImageViewAsync),
-// Xamarin.Essentials' Android Platform hooks, and the namespaces the app imports without using anything from them
-// (AndroidHUD, Plugin.CurrentActivity, Plugin.Media). Nothing is drawn.
+// Stand-in for the third-party Android views and helpers the app uses: CarouselView, Com.Goodiebag.Pinview, PhotoView
+// (ImageViews.Photo), FFImageLoading's Android side (Into), Xamarin.Essentials' Android Platform hooks, and the namespaces
+// the app imports without using anything from them (EDMTDev's listeners, FFImageLoading.Views, AndroidHUD,
+// Plugin.CurrentActivity, Plugin.Media). Nothing is drawn.
 using System.Linq;
 using Android.App;
 using Android.Content;
@@ -74,7 +74,6 @@ namespace EDMTDev.CarouselView.Listener
 {
     public interface IImageListener
     {
-        void SetImageForPosition(int position, ImageView imageView);
     }
 }
 
@@ -157,11 +156,8 @@ namespace FFImageLoading
 
 namespace FFImageLoading.Views
 {
-    public class ImageViewAsync : ImageView
+    public class ImageViewAsync
     {
-        public ImageViewAsync(Context context) : base(context)
-        {
-        }
     }
 }
 

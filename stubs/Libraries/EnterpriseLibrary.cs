@@ -1,7 +1,7 @@
 // Stand-in for Enterprise Library 6 exception handling (Microsoft.Practices.EnterpriseLibrary.ExceptionHandling), in the portable
 // shape the app uses (handlers get a context dictionary). A policy picks the entry for the exception's most specific type, runs
-// its handlers in order (each gets the exception the previous one returned) and applies the post-handling action:
-// None: false; NotifyRethrow: true (rethrow recommended); ThrowNewException: throws what the chain returned. No entry: true.
+// its handlers in order (each gets the exception the previous one returned) and gives the post-handling action's answer:
+// None: false; NotifyRethrow: true (rethrow recommended). No entry: true.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,8 +11,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.ExceptionHandling
     public enum PostHandlingAction
     {
         None,
-        NotifyRethrow,
-        ThrowNewException
+        NotifyRethrow
     }
 
     public interface IExceptionHandler
@@ -47,9 +46,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.ExceptionHandling
             var chainException = exceptionToHandle;
             foreach (var handler in _handlers)
                 chainException = handler.HandleException(chainException, handlingInstanceId, context);
-
-            if (_postHandlingAction == PostHandlingAction.ThrowNewException)
-                throw chainException ?? new ExceptionHandlingException("The exception handler chain returned no exception to throw.");
             return _postHandlingAction == PostHandlingAction.NotifyRethrow;
         }
     }

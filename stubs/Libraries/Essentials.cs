@@ -18,8 +18,6 @@ namespace Xamarin.Essentials
     {
         private static readonly List<HandoffItem> HandedItems = new List<HandoffItem>();
 
-        public static event Action<HandoffItem> Handed;
-
         public static HandoffItem[] Items
         {
             get
@@ -33,10 +31,8 @@ namespace Xamarin.Essentials
 
         public static Task Record(string kind, string text)
         {
-            var item = new HandoffItem(kind, text);
             lock (HandedItems)
-                HandedItems.Add(item);
-            Handed?.Invoke(item);
+                HandedItems.Add(new HandoffItem(kind, text));
             return Task.CompletedTask;
         }
 
@@ -184,8 +180,6 @@ namespace Xamarin.Essentials
         }
 
         public static DeviceIdiom Phone { get; } = new DeviceIdiom("Phone");
-
-        public static DeviceIdiom Tablet { get; } = new DeviceIdiom("Tablet");
 
         public override string ToString() => _name;
     }

@@ -1,4 +1,4 @@
-// Stand-in for Realm .NET (Realms). Objects are kept in a JSON file (by default "default.realm" in Xamarin.Essentials'
+// Stand-in for Realm .NET (Realms). Objects are kept in a JSON file ("default.realm" in Xamarin.Essentials'
 // FileSystem.AppDataDirectory, i.e. TELTARO_DATA_DIR), one array per class, so they survive a restart of the process.
 // Instances of one path share one store (reread when the file changed underneath); changes are made inside Write and saved
 // when it ends (a failing Write leaves the file as it was).
@@ -24,12 +24,7 @@ namespace Realms
 
     public class RealmConfiguration
     {
-        public RealmConfiguration(string optionalPath = null)
-        {
-            DatabasePath = Path.Combine(FileSystem.AppDataDirectory, optionalPath ?? "default.realm");
-        }
-
-        public string DatabasePath { get; }
+        public string DatabasePath { get; } = Path.Combine(FileSystem.AppDataDirectory, "default.realm");
 
         public ulong SchemaVersion { get; set; }
     }
@@ -45,9 +40,9 @@ namespace Realms
             _store = store;
         }
 
-        public static Realm GetInstance(RealmConfiguration config = null)
+        public static Realm GetInstance(RealmConfiguration config)
         {
-            var path = Path.GetFullPath((config ?? new RealmConfiguration()).DatabasePath);
+            var path = Path.GetFullPath(config.DatabasePath);
             Store store;
             lock (Stores)
                 if (!Stores.TryGetValue(path, out store))

@@ -1,8 +1,8 @@
 // Stand-in for Acr.UserDialogs. The app calls only Instance and Init; the dialog members are the ones the app's prompt
 // (CalnetroPrompt: Alert with an action, AlertAsync, ConfirmAsync) and its busy state rest on.
-// A dialog stays open until answered: UserDialogs.OpenDialogs lists them (DialogOpened is raised when one opens), and
-// UserDialog.Answer(ok) closes it and completes its task / runs its action. Loading is visible while LoadingTitle is not null;
-// toasts are recorded in Toasts. Init (each app start) clears this state.
+// A dialog stays open until answered: UserDialogs.OpenDialogs lists them, and UserDialog.Answer(ok) closes it and completes
+// its task / runs its action. Loading is visible while LoadingTitle is not null; toasts are recorded in Toasts.
+// Init (each app start) clears this state.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -74,8 +74,6 @@ namespace Acr.UserDialogs
 
         public static IUserDialogs Instance { get; set; } = new UserDialogs();
 
-        public static event Action<UserDialog> DialogOpened;
-
         public static UserDialog[] OpenDialogs
         {
             get
@@ -139,7 +137,6 @@ namespace Acr.UserDialogs
             var dialog = new UserDialog(title, message, okText, cancelText, answered);
             lock (Open)
                 Open.Add(dialog);
-            DialogOpened?.Invoke(dialog);
             return dialog;
         }
     }

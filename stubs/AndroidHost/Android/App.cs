@@ -30,12 +30,6 @@ namespace Android.Content
 
     public class DialogClickEventArgs : EventArgs
     {
-        public DialogClickEventArgs(int which)
-        {
-            Which = which;
-        }
-
-        public int Which { get; }
     }
 
     public abstract class Context : Java.Lang.Object
@@ -46,8 +40,6 @@ namespace Android.Content
         public Resources Resources => Resources.Instance;
 
         public AssetManager Assets { get; } = new AssetManager();
-
-        public Context ApplicationContext => Android.App.Application.Context;
 
         public virtual void StartActivity(Intent intent) => Android.App.AndroidHost.StartActivity(intent);
 
@@ -255,8 +247,6 @@ namespace Android.App
 
         public virtual void SetContentView(View view) => Window.SetContentView(view);
 
-        public View FindViewById(int id) => Window.DecorView.FindViewById(id);
-
         public T FindViewById<T>(int id) where T : View => Window.DecorView.FindViewById<T>(id);
 
         public virtual void Finish()
@@ -438,7 +428,7 @@ namespace Android.App
             }
 
             private Builder Button(DialogButtonType which, string text, EventHandler<DialogClickEventArgs> handler) =>
-                Step(d => d.SetButton((int)which, text, () => handler?.Invoke(d, new DialogClickEventArgs((int)which))));
+                Step(d => d.SetButton((int)which, text, () => handler?.Invoke(d, new DialogClickEventArgs())));
 
             private Builder Step(Action<AlertDialog> step)
             {
@@ -517,76 +507,49 @@ namespace Android.App
         UpdateCurrent = 0x8000000
     }
 
+    // Channels, pending intents and the task stack are the system UI's: a notification is shown, never tapped.
     public class NotificationChannel : Java.Lang.Object
     {
         public NotificationChannel(string id, string name, NotificationImportance importance)
         {
-            Id = id;
-            Name = name;
-            Importance = importance;
         }
-
-        public string Id { get; }
-
-        public string Name { get; }
-
-        public NotificationImportance Importance { get; }
     }
 
     public class Notification : Java.Lang.Object
     {
-        internal Notification(string channelId, string title, string text, PendingIntent contentIntent)
+        internal Notification(string title, string text)
         {
-            ChannelId = channelId;
             Title = title;
             Text = text;
-            ContentIntent = contentIntent;
         }
-
-        public string ChannelId { get; }
 
         public string Title { get; }
 
         public string Text { get; }
-
-        public PendingIntent ContentIntent { get; }
     }
 
     public class NotificationManager : Java.Lang.Object
     {
         private static readonly NotificationManager Instance = new NotificationManager();
 
-        public IList<NotificationChannel> NotificationChannels { get; } = new List<NotificationChannel>();
-
         public static NotificationManager FromContext(Context context) => Instance;
 
-        public void CreateNotificationChannel(NotificationChannel channel) => NotificationChannels.Add(channel);
+        public void CreateNotificationChannel(NotificationChannel channel)
+        {
+        }
 
         public void Notify(int id, Notification notification) => AndroidHost.PostNotification(id, notification);
     }
 
     public class PendingIntent : Java.Lang.Object
     {
-        private PendingIntent(Intent intent)
-        {
-            Intent = intent;
-        }
-
-        public Intent Intent { get; }
-
-        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(intent);
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent();
     }
 
     public class TaskStackBuilder : Java.Lang.Object
     {
-        private readonly List<Intent> _intents = new List<Intent>();
-
         public static TaskStackBuilder Create(Context context) => new TaskStackBuilder();
 
-        public TaskStackBuilder AddNextIntent(Intent nextIntent)
-        {
-            _intents.Add(nextIntent);
-            return this;
-        }
+        public TaskStackBuilder AddNextIntent(Intent nextIntent) => this;
     }
 }

@@ -144,10 +144,7 @@ namespace Android.Graphics.Drawables
     {
         public ColorDrawable(Color color) : base(color.ToString())
         {
-            Color = color;
         }
-
-        public Color Color { get; }
     }
 }
 
@@ -173,13 +170,9 @@ namespace Android.OS
     {
         private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
 
-        public ICollection<string> KeySet() => _values.Keys;
-
         public Java.Lang.Object Get(string key) => _values.TryGetValue(key, out var value) ? Java.Lang.Object.Wrap(value) : null;
 
         public string GetString(string key) => _values.TryGetValue(key, out var value) ? value as string : null;
-
-        public void PutString(string key, string value) => _values[key] = value;
 
         internal void Put(string key, object value) => _values[key] = value;
     }
@@ -235,21 +228,6 @@ namespace Android.Text
 
     public class TextChangedEventArgs : EventArgs
     {
-        public TextChangedEventArgs(IEnumerable<char> text, int start, int before, int after)
-        {
-            Text = text;
-            Start = start;
-            BeforeCount = before;
-            AfterCount = after;
-        }
-
-        public IEnumerable<char> Text { get; }
-
-        public int Start { get; }
-
-        public int BeforeCount { get; }
-
-        public int AfterCount { get; }
     }
 
     public class AfterTextChangedEventArgs : EventArgs

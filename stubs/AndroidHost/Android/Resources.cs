@@ -58,8 +58,6 @@ namespace Android.Content.Res
 
         public Color GetColor(int id) => ParseColor(Value("color", GetResourceEntryName(id)));
 
-        public string GetString(int id) => Value("string", GetResourceEntryName(id));
-
         public float GetDimension(int id)
         {
             var value = Value("dimen", GetResourceEntryName(id));

@@ -1,5 +1,5 @@
 // Stand-in for Android.Views (Mono.Android): View and ViewGroup keep their properties and children and raise their
-// events; the device performs taps and keys through PerformClick/PerformLongClick/DispatchKeyEvent. Nothing is drawn.
+// events; the device performs taps through PerformClick. Nothing is drawn.
 // Also the menus (IMenu/IMenuItem), the Window and the enums the app uses.
 using System;
 using System.Collections.Generic;
@@ -90,15 +90,7 @@ namespace Android.Views
 
     public class KeyEvent : Java.Lang.Object
     {
-        public KeyEvent(KeyEventActions action, Keycode code)
-        {
-            Action = action;
-            KeyCode = code;
-        }
-
         public KeyEventActions Action { get; }
-
-        public Keycode KeyCode { get; }
     }
 
     public class View : Java.Lang.Object
@@ -140,8 +132,6 @@ namespace Android.Views
 
         public StatusBarVisibility SystemUiVisibility { get; set; }
 
-        public Java.Lang.Object Tag { get; set; }
-
         public Drawable Background { get; set; }
 
         public int PaddingLeft { get; private set; }
@@ -163,9 +153,18 @@ namespace Android.Views
 
         public event EventHandler Click;
 
-        public event EventHandler<LongClickEventArgs> LongClick;
+        // Keys and long taps are not performed here, so their listeners are never kept.
+        public event EventHandler<LongClickEventArgs> LongClick
+        {
+            add { }
+            remove { }
+        }
 
-        public event EventHandler<KeyEventArgs> KeyPress;
+        public event EventHandler<KeyEventArgs> KeyPress
+        {
+            add { }
+            remove { }
+        }
 
         public void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
 
@@ -183,22 +182,6 @@ namespace Android.Views
         {
             Click?.Invoke(this, EventArgs.Empty);
             return Click != null;
-        }
-
-        public bool PerformLongClick()
-        {
-            var e = new LongClickEventArgs(true);
-            LongClick?.Invoke(this, e);
-            return LongClick != null && e.Handled;
-        }
-
-        public virtual bool DispatchKeyEvent(KeyEvent e)
-        {
-            if (KeyPress == null)
-                return false;
-            var args = new KeyEventArgs(true, e.KeyCode, e);
-            KeyPress(this, args);
-            return args.Handled;
         }
 
         public View FindViewById(int id) => id == NoId ? null : FindViewTraversal(id);
@@ -228,23 +211,10 @@ namespace Android.Views
 
         public class LongClickEventArgs : EventArgs
         {
-            public LongClickEventArgs(bool handled)
-            {
-                Handled = handled;
-            }
-
-            public bool Handled { get; set; }
         }
 
         public class KeyEventArgs : EventArgs
         {
-            public KeyEventArgs(bool handled, Keycode keyCode, KeyEvent e)
-            {
-                Handled = handled;
-                KeyCode = keyCode;
-                Event = e;
-            }
-
             public bool Handled { get; set; }
 
             public Keycode KeyCode { get; }
@@ -400,7 +370,6 @@ namespace Android.Views
 
         int Size();
 
-        void Clear();
     }
 
     // A menu as the menu inflater fills it. In an exclusive menu (bottom navigation) one item is checked at a time.

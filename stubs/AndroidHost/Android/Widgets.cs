@@ -42,9 +42,8 @@ namespace Android.Widget
                 value ??= "";
                 if (value == _text)
                     return;
-                var before = _text.Length;
                 _text = value;
-                TextChanged?.Invoke(this, new TextChangedEventArgs(value, 0, before, value.Length));
+                TextChanged?.Invoke(this, new TextChangedEventArgs());
                 AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs());
             }
         }
@@ -133,7 +132,7 @@ namespace Android.Widget
                 _checked = value;
                 if (value && this is RadioButton && Parent is RadioGroup group)
                     group.OnChildChecked(this);
-                CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
+                CheckedChange?.Invoke(this, new CheckedChangeEventArgs());
             }
         }
 
@@ -151,12 +150,6 @@ namespace Android.Widget
 
         public class CheckedChangeEventArgs : EventArgs
         {
-            public CheckedChangeEventArgs(bool isChecked)
-            {
-                IsChecked = isChecked;
-            }
-
-            public bool IsChecked { get; }
         }
     }
 
@@ -317,7 +310,7 @@ namespace Android.Widget
             set
             {
                 _progress = value;
-                ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(this, value, false));
+                ProgressChanged?.Invoke(this, new ProgressChangedEventArgs());
             }
         }
 
@@ -325,18 +318,6 @@ namespace Android.Widget
 
         public class ProgressChangedEventArgs : EventArgs
         {
-            public ProgressChangedEventArgs(SeekBar seekBar, int progress, bool fromUser)
-            {
-                SeekBar = seekBar;
-                Progress = progress;
-                FromUser = fromUser;
-            }
-
-            public SeekBar SeekBar { get; }
-
-            public int Progress { get; }
-
-            public bool FromUser { get; }
         }
     }
 
@@ -366,8 +347,6 @@ namespace Android.Widget
         internal event Action Changed;
 
         public abstract int Count { get; }
-
-        public abstract Java.Lang.Object GetItem(int position);
 
         public abstract long GetItemId(int position);
 
@@ -410,12 +389,11 @@ namespace Android.Widget
 
         public bool PerformItemClick(View view, int position, long id)
         {
-            ItemClick?.Invoke(this, new ItemClickEventArgs(this, view, position, id));
+            ItemClick?.Invoke(this, new ItemClickEventArgs(position));
             return ItemClick != null;
         }
 
-        protected void OnItemSelected(int position) =>
-            ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, GetChildAt(0), position, _adapter.GetItemId(position)));
+        protected void OnItemSelected(int position) => ItemSelected?.Invoke(this, new ItemSelectedEventArgs(position));
 
         private void RequestLayout()
         {
@@ -433,26 +411,17 @@ namespace Android.Widget
 
         public class ItemClickEventArgs : EventArgs
         {
-            public ItemClickEventArgs(AdapterView parent, View view, int position, long id)
+            public ItemClickEventArgs(int position)
             {
-                Parent = parent;
-                View = view;
                 Position = position;
-                Id = id;
             }
 
-            public AdapterView Parent { get; }
-
-            public View View { get; }
-
             public int Position { get; }
-
-            public long Id { get; }
         }
 
         public class ItemSelectedEventArgs : ItemClickEventArgs
         {
-            public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id) : base(parent, view, position, id)
+            public ItemSelectedEventArgs(int position) : base(position)
             {
             }
         }
@@ -505,17 +474,14 @@ namespace Android.Widget
 
     public class Toast : Java.Lang.Object
     {
-        private Toast(string text, ToastLength duration)
+        private Toast(string text)
         {
             Text = text;
-            Duration = duration;
         }
 
         public string Text { get; }
 
-        public ToastLength Duration { get; }
-
-        public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(text, duration);
+        public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(text);
 
         // Shown with Acr.UserDialogs' toasts, where the device reads them.
         public void Show() => UserDialogs.Instance.Toast(Text);

@@ -68,8 +68,6 @@ namespace MvvmCross.Platforms.Android.Binding.Views
 
         public int GetPosition(object item) => _itemsSource?.Cast<object>().ToList().IndexOf(item) ?? -1;
 
-        public override Java.Lang.Object GetItem(int position) => Java.Lang.Object.Wrap(GetRawItem(position));
-
         public override long GetItemId(int position) => position;
 
         public override View GetView(int position, View convertView, ViewGroup parent) => GetBindableView(convertView, GetRawItem(position), parent, ItemTemplateId);

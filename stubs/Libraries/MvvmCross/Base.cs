@@ -76,17 +76,13 @@ namespace MvvmCross.Logging
     public enum MvxLogLevel
     {
         Trace,
-        Debug,
-        Info,
         Warn,
-        Error,
-        Fatal
+        Error
     }
 
     public enum MvxLogProviderType
     {
-        Console,
-        None
+        Console
     }
 
     public interface IMvxLog
@@ -132,7 +128,7 @@ namespace MvvmCross.Core
         public virtual void Initialize()
         {
             var ioc = MvxIoCProvider.Initialize();
-            MvxLog.Instance = new MvxTextWriterLog(GetDefaultLogProviderType() == MvxLogProviderType.None ? TextWriter.Null : Console.Error);
+            MvxLog.Instance = new MvxTextWriterLog(Console.Error);
             ioc.RegisterSingleton(MvxLog.Instance);
             InitializeFirstChance();
             InitializePlatformServices();

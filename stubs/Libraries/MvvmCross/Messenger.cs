@@ -1,6 +1,6 @@
 // Stand-in for MvvmCross 7 (MvvmCross.Plugin.Messenger): the messenger hub. Messages go to the subscriptions of their exact type.
-// A weak subscription (the default) holds its action only weakly; the token keeps the action alive, so a subscriber whose token
-// is dropped stops receiving, and disposing the token unsubscribes. Subscribe delivers on the publisher's thread,
+// A subscription holds its action only weakly (MvvmCross's default); the token keeps the action alive, so a subscriber whose
+// token is dropped stops receiving, and disposing the token unsubscribes. Subscribe delivers on the publisher's thread,
 // SubscribeOnMainThread through MvxMainThread.
 using System;
 using System.Collections.Generic;
@@ -13,39 +13,27 @@ namespace MvvmCross.Plugin.Messenger
     {
         protected MvxMessage(object sender)
         {
-            Sender = sender;
         }
-
-        public object Sender { get; }
-    }
-
-    public enum MvxReference
-    {
-        Weak,
-        Strong
     }
 
     public sealed class MvxSubscriptionToken : IDisposable
     {
         private readonly Action _disposeMe;
-        private readonly object[] _dependentObjects;
+        private readonly object _dependentObject;
 
-        public MvxSubscriptionToken(Guid id, Action disposeMe, params object[] dependentObjects)
+        public MvxSubscriptionToken(Action disposeMe, object dependentObject)
         {
-            Id = id;
             _disposeMe = disposeMe;
-            _dependentObjects = dependentObjects;
+            _dependentObject = dependentObject;
         }
-
-        public Guid Id { get; }
 
         public void Dispose() => _disposeMe();
     }
 
     public interface IMvxMessenger
     {
-        MvxSubscriptionToken Subscribe<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak) where TMessage : MvxMessage;
-        MvxSubscriptionToken SubscribeOnMainThread<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak) where TMessage : MvxMessage;
+        MvxSubscriptionToken Subscribe<TMessage>(Action<TMessage> deliveryAction) where TMessage : MvxMessage;
+        MvxSubscriptionToken SubscribeOnMainThread<TMessage>(Action<TMessage> deliveryAction) where TMessage : MvxMessage;
         void Publish<TMessage>(TMessage message) where TMessage : MvxMessage;
     }
 
@@ -53,11 +41,11 @@ namespace MvvmCross.Plugin.Messenger
     {
         private readonly Dictionary<Type, Dictionary<Guid, Subscription>> _subscriptions = new Dictionary<Type, Dictionary<Guid, Subscription>>();
 
-        public MvxSubscriptionToken Subscribe<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak) where TMessage : MvxMessage
-            => Add(deliveryAction, reference, false);
+        public MvxSubscriptionToken Subscribe<TMessage>(Action<TMessage> deliveryAction) where TMessage : MvxMessage
+            => Add(deliveryAction, false);
 
-        public MvxSubscriptionToken SubscribeOnMainThread<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak) where TMessage : MvxMessage
-            => Add(deliveryAction, reference, true);
+        public MvxSubscriptionToken SubscribeOnMainThread<TMessage>(Action<TMessage> deliveryAction) where TMessage : MvxMessage
+            => Add(deliveryAction, true);
 
         public void Publish<TMessage>(TMessage message) where TMessage : MvxMessage
         {
@@ -83,7 +71,7 @@ namespace MvvmCross.Plugin.Messenger
             }
         }
 
-        private MvxSubscriptionToken Add<TMessage>(Action<TMessage> deliveryAction, MvxReference reference, bool onMainThread)
+        private MvxSubscriptionToken Add<TMessage>(Action<TMessage> deliveryAction, bool onMainThread)
         {
             var id = Guid.NewGuid();
             Dictionary<Guid, Subscription> subscriptions;
@@ -91,9 +79,9 @@ namespace MvvmCross.Plugin.Messenger
             {
                 if (!_subscriptions.TryGetValue(typeof(TMessage), out subscriptions))
                     _subscriptions[typeof(TMessage)] = subscriptions = new Dictionary<Guid, Subscription>();
-                subscriptions[id] = new Subscription(deliveryAction, reference == MvxReference.Weak, onMainThread);
+                subscriptions[id] = new Subscription(deliveryAction, onMainThread);
             }
-            return new MvxSubscriptionToken(id, () =>
+            return new MvxSubscriptionToken(() =>
             {
                 lock (_subscriptions)
                     subscriptions.Remove(id);
@@ -102,21 +90,17 @@ namespace MvvmCross.Plugin.Messenger
 
         private sealed class Subscription
         {
-            private readonly Delegate _strong;
-            private readonly WeakReference<Delegate> _weak;
+            private readonly WeakReference<Delegate> _action;
 
-            public Subscription(Delegate action, bool weak, bool onMainThread)
+            public Subscription(Delegate action, bool onMainThread)
             {
-                if (weak)
-                    _weak = new WeakReference<Delegate>(action);
-                else
-                    _strong = action;
+                _action = new WeakReference<Delegate>(action);
                 OnMainThread = onMainThread;
             }
 
             public bool OnMainThread { get; }
 
-            public Delegate Action => _strong ?? (_weak.TryGetTarget(out var action) ? action : null);
+            public Delegate Action => _action.TryGetTarget(out var action) ? action : null;
         }
     }
 }

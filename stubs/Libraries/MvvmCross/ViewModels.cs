@@ -47,12 +47,7 @@ namespace MvvmCross.ViewModels
         void Prepare(TParameter parameter);
     }
 
-    public interface IMvxViewModelResult<TResult> : IMvxViewModel
-    {
-        TaskCompletionSource<object> CloseCompletionSource { get; set; }
-    }
-
-    public interface IMvxViewModel<TParameter, TResult> : IMvxViewModel<TParameter>, IMvxViewModelResult<TResult>
+    public interface IMvxViewModel<TParameter, TResult> : IMvxViewModel<TParameter>
     {
     }
 

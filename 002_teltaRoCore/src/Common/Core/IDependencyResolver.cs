@@ -3,6 +3,4 @@ namespace teltaRo.Core.Common.Core;
 public interface IDependencyResolver
 {
     T Resolve<T>() where T : class;
-
-    T Resolve<T>(string name) where T : class;
 }

@@ -437,7 +437,10 @@ namespace teltaRo.Core.ViewModels.Home
         }
         public void DoLoadCommand()
         {
-            DoLoad();
+            Task.Run(() =>
+            {
+                DoLoad();
+            });
         }
         public async void DoLoad()
         {

@@ -3,8 +3,7 @@ namespace teltaRo.Core.Security.Contract.Dto
     public enum UserStatus
     {
         Active,
-        Deactivated,
-        Deleted
+        Deactivated
     }
 
     public enum UserType
