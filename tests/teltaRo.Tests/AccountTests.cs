@@ -7,7 +7,7 @@ using Xunit;
 
 namespace teltaRo.Tests
 {
-    /// <summary>J8–J15: log in, sign up, forgot and change password, profile, account tab, log out, delete or deactivate.</summary>
+    /// <summary>Log in, sign up, forgot and change password, profile, account tab, log out, delete or deactivate.</summary>
     public class AccountTests
     {
         // A fresh start as a guest → Account tab (a login gate) → LoginView.
@@ -37,7 +37,7 @@ namespace teltaRo.Tests
         }
 
         [Fact]
-        public void J8_EveryLoginGateSendsAGuestToLoginAndTheUserBack()
+        public void EveryLoginGateSendsAGuestToLoginAndTheUserBack()
         {
             using var device = new Device();
             device.Start();
@@ -65,7 +65,7 @@ namespace teltaRo.Tests
         }
 
         [Fact]
-        public void J9_SignUpWithTheCodeFromTheSmsThenStaysSignedIn()
+        public void SignUpWithTheCodeFromTheSmsThenStaysSignedIn()
         {
             using var device = new Device();
             ToLogin(device);
@@ -121,7 +121,7 @@ namespace teltaRo.Tests
         }
 
         [Fact]
-        public void J10_ForgotPasswordMailsANewOne()
+        public void ForgotPasswordMailsANewOne()
         {
             using var device = new Device();
             ToLogin(device);
@@ -140,7 +140,7 @@ namespace teltaRo.Tests
         }
 
         [Fact]
-        public void J11_ChangePasswordChecksTheFieldsAndTheOldPassword()
+        public void ChangePasswordChecksTheFieldsAndTheOldPassword()
         {
             using var device = new Device();
             LogIn(device, "omar@example.com", "Omar@123");
@@ -164,7 +164,7 @@ namespace teltaRo.Tests
         }
 
         [Fact]
-        public void J12_PatientRecordsWithoutACivilIdLeadToMyProfileWhichSavesIt()
+        public void PatientRecordsWithoutACivilIdLeadToMyProfileWhichSavesIt()
         {
             using var device = new Device();
             LogIn(device, "omar@example.com", "Omar@123");
@@ -185,7 +185,7 @@ namespace teltaRo.Tests
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void J13_AccountTabShowsTheFirstUpcomingBooking(bool pcr)
+        public void AccountTabShowsTheFirstUpcomingBooking(bool pcr)
         {
             using var device = new Device();
             var sara = device.Store.Data.Users.Single(u => u.Id == 1);
@@ -206,7 +206,7 @@ namespace teltaRo.Tests
         }
 
         [Fact]
-        public void J14_LogoutDeletesThePushTokenAndLeavesAGuest()
+        public void LogoutDeletesThePushTokenAndLeavesAGuest()
         {
             using var device = new Device();
             LogIn(device, "sara@example.com", "Sara@123");
@@ -225,7 +225,7 @@ namespace teltaRo.Tests
         [Theory]
         [InlineData("btnDeleteAccount", "confirm Delete Account: Are you sure you want to delete your account? This cannot be undone. [ok: Delete]", "Your account has been deleted.")]
         [InlineData("btnApt", "confirm Deactivate Account: Are you sure you want to deactivate your account? [ok: Deactivate]", "Your account has been deactivated.")]
-        public void J15_ADeletedOrDeactivatedAccountCannotLogIn(string button, string confirm, string done)
+        public void ADeletedOrDeactivatedAccountCannotLogIn(string button, string confirm, string done)
         {
             using var device = new Device();
             LogIn(device, "omar@example.com", "Omar@123");

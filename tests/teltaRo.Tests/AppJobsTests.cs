@@ -3,7 +3,7 @@ using Xunit;
 
 namespace teltaRo.Tests
 {
-    /// <summary>J2–J7 on the device: the update prompt, push, errors, language, the Home dashboard and Call.</summary>
+    /// <summary>On the device: the update prompt, push, errors, language, the Home dashboard and Call.</summary>
     public class AppJobsTests
     {
         [Fact]

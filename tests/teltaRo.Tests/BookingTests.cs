@@ -8,7 +8,7 @@ using Xunit;
 
 namespace teltaRo.Tests
 {
-    /// <summary>J16–J22: doctors and their profiles, feedback, an appointment and a PCR test with their payment, lab and radiology reports.</summary>
+    /// <summary>Doctors and their profiles, feedback, an appointment and a PCR test with their payment, lab and radiology reports.</summary>
     public class BookingTests
     {
         // The next Saturday (the seed has slots Saturday to Thursday, none on Fridays), always after today.

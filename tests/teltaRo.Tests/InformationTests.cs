@@ -1,16 +1,10 @@
 using System.Linq;
-using System.Threading;
-using MvvmCross;
-using MvvmCross.ViewModels;
-using teltaRo.Core.ViewModels.Common;
-using teltaRo.Core.ViewModels.HelpCenter;
-using Xamarin.Essentials;
 using Xunit;
 
 namespace teltaRo.Tests
 {
-    /// <summary>J23–J33 on the device: departments, rooms, clinics, contact us, help center, patient education, about us,
-    /// achievements, news and media, full-screen images, terms and privacy; then the Help Center's rules.</summary>
+    /// <summary>On the device: departments, rooms, clinics, contact us, help center, patient education, about us,
+    /// achievements, news and media, full-screen images, terms and privacy.</summary>
     public class InformationTests
     {
         private static Device Open(params string[] actions)
@@ -74,7 +68,11 @@ namespace teltaRo.Tests
         {
             using var device = Open("tap myToolbar", "tap navigationViewFragment Help Center");
             Assert.Contains("5: Feedback", device.Screen);
-            device.Do("tap listview_help_center 0");
+            var book = device.Do("tap listview_help_center 0");
+            foreach (var part in new[] { "You can book an appointment with any of our consultants in several ways.",
+                "Visit the reception on the ground floor, Saturday to Thursday, 8:00 AM to 8:00 PM.", "Call +965 0000 0000, day and night.",
+                "+965 0000 0001", "Choose a doctor and tap Book an Appointment." })
+                Assert.Contains("\"" + part + "\"\n", book);
             Assert.Contains("handed email appointments@hospital.example\n", device.Do("tap howBookAppointment_activity_txt_emailAddress"));
             device.Do("back");
             Assert.Contains("0: Before you come | Bring your civil ID\\nBring your insurance card\\nBring the medicines you take",
@@ -168,36 +166,6 @@ namespace teltaRo.Tests
             Assert.Contains("url=file:///android_asset/terms_and_conditions.html", device.Do("tap Terms & Conditions"));
             device.Do("back");
             Assert.Contains("url=file:///android_asset/privacy_policy.html", device.Do("tap Privacy Policy"));
-        }
-    }
-
-    /// <summary>The Help Center's rows open their screens by position, and How to Book splits the server's text at its markers.</summary>
-    [Collection("App")]
-    public class HelpCenterRulesTests
-    {
-        [Fact]
-        public void RowsOpenTheirScreensAndHowToBookSplitsItsContent()
-        {
-            using var app = new CoreApp();
-            var list = Mvx.IoCProvider.IoCConstruct<HelpCenterListViewModel>();
-            list.DoLoadCommand();
-            Assert.True(SpinWait.SpinUntil(() => list.Facilities != null, Device.Timeout));
-
-            foreach (var row in list.PatientInformations)
-                list.ShowDetailCommand.Execute(row);
-            var shown = app.Shown.Cast<MvxViewModelInstanceRequest>().Select(r => r.ViewModelInstance).ToList();
-            Assert.Equal(new[] { typeof(HowToBookAppointmentViewModel), typeof(ArrivalOnTheWardViewModel), typeof(PdfContentViewModel),
-                typeof(PdfContentViewModel), typeof(OtherServicesViewModel) }, shown.Select(v => v.GetType()));
-            Assert.Equal(new[] { "Hospital Guide", "Delivery Packages" }, shown.Skip(2).Take(2).Select(v => ((PdfContentViewModel)v).Title));
-            Assert.Equal("https://smiley.link/PSBWQ", Handoff.Items.Last().Text);
-
-            var book = (HowToBookAppointmentViewModel)shown[0];
-            Assert.Equal("You can book an appointment with any of our consultants in several ways.", book.Details);
-            Assert.Equal("Visit the reception on the ground floor, Saturday to Thursday, 8:00 AM to 8:00 PM.", book.InPersonDetails);
-            Assert.Equal("Call +965 0000 0000, day and night.", book.ByPhoneDetails);
-            Assert.Equal("appointments@hospital.example", book.Mail);
-            Assert.Equal("+965 0000 0001", book.WhatsApp);
-            Assert.Equal("Choose a doctor and tap Book an Appointment.", book.App);
         }
     }
 }

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace teltaRo.Tests
 {
-    /// <summary>J1: the app starts on the Home tab as a guest, after a login and a restart as that user; Back on Home asks to exit.</summary>
+    /// <summary>The app starts on the Home tab as a guest, after a login and a restart as that user; Back on Home asks to exit.</summary>
     public class StartTests
     {
         [Fact]
