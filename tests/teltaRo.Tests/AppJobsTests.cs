@@ -65,20 +65,15 @@ namespace teltaRo.Tests
             using var device = new Device();
             device.Start();
             device.Do("tap myToolbar");
-            device.Do("tap navigationViewFragment Settings");
-            Assert.StartsWith("MainView > HomeFragment\n", device.Do("tap Save"));
-
-            device.Do("tap myToolbar");
-            device.Do("tap navigationViewFragment Settings");
-            device.Do("pick MvxSpinner Arabic");
+            Assert.Contains("\"English\"", device.Do("tap navigationViewFragment Settings"));
             Assert.StartsWith("MainView > HomeFragment (rtl)\n", device.Do("tap Save"));
             Assert.Contains("\"زائر\"", device.Line("txtUserName"));
 
             Assert.StartsWith("MainView > HomeFragment (rtl)\n", device.Start());
             Assert.Contains("navigationAppointment المواعيد", device.Line("navigationAppointment"));
             device.Do("tap myToolbar");
-            Assert.Contains("\"الإعدادات\"", device.Do("tap navigationViewFragment 7"));
-            device.Do("pick MvxSpinner English");
+            Assert.Contains("\"Arabic\"", device.Do("tap navigationViewFragment 7"));
+            Assert.Contains("\"الإعدادات\"", device.Screen);
             Assert.StartsWith("MainView > HomeFragment\n", device.Do("tap Save"));
             Assert.Contains("\"Guest\"", device.Line("txtUserName"));
         }

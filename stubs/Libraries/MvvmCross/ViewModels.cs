@@ -1,6 +1,7 @@
 // Stand-in for MvvmCross 7 (MvvmCross.ViewModels, MvvmCross.WeakSubscription): property-change notification (raised on the
 // main thread), the ViewModel and its lifecycle, the application and app start, requests and bundles, and the ViewModel loader
-// (IoC construction, Prepare, Prepare(parameter), then Initialize started; the navigation awaits it after showing the view).
+// (IoC construction, the public Init methods, Prepare, Prepare(parameter), then Initialize started; the navigation awaits it after
+// showing the view).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -181,10 +182,23 @@ namespace MvvmCross.ViewModels
         private static IMvxViewModel Load(MvxViewModelRequest request, Action<IMvxViewModel> prepareParameter)
         {
             var viewModel = (IMvxViewModel)Mvx.IoCProvider.IoCConstruct(request.ViewModelType);
+            CallInitMethods(viewModel);
             viewModel.Prepare();
             prepareParameter?.Invoke(viewModel);
             viewModel.InitializeTask = Initialize(viewModel);
             return viewModel;
+        }
+
+        // Each public Init gets its arguments by name from the request's parameter values; no request here carries any, so each
+        // argument is what MvvmCross gives a missing one: null, or the value type's default.
+        private static void CallInitMethods(IMvxViewModel viewModel)
+        {
+            foreach (var init in viewModel.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
+            {
+                if (init.Name == "Init")
+                    init.Invoke(viewModel, BindingFlags.DoNotWrapExceptions, null, Array.ConvertAll(init.GetParameters(),
+                        parameter => parameter.ParameterType.IsValueType ? Activator.CreateInstance(parameter.ParameterType) : null), null);
+            }
         }
 
         private static async Task Initialize(IMvxViewModel viewModel)

@@ -200,7 +200,7 @@ namespace teltaRo.Android.Views.HelpCenter
             var arrivalWardList = heading.Items;
             if (arrivalWardList != null)
             {
-                _txtDetails.Text = string.Join("\n", arrivalWardList.ConvertAll(x => x.Details));
+                _txtDetails.Text = arrivalWardList[0].Details;
                 _llDetails.Visibility = heading.IsExpanded ? ViewStates.Visible : ViewStates.Gone;
             }
         }

@@ -51,7 +51,7 @@ namespace teltaRo.Core.ViewModels.Achievements
             set { _images = value; RaisePropertyChanged(() => Images); }
         }
 
-        public override void Prepare()
+        public void Init()
         {
             CurrentHeading = Session.Get<HeadingDto>("SelectedHeading");
 

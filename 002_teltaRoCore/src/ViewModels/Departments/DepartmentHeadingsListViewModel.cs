@@ -48,7 +48,7 @@ namespace teltaRo.Core.ViewModels.Departments
         #endregion
 
         #region /* UTILITIES */
-        public override void Prepare()
+        public void Init()
         {
             CurrentDepartment = Session.Get<DepartmentDto>("SelectedDepartment");
             if(CurrentDepartment != null)

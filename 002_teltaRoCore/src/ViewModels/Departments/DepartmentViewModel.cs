@@ -41,7 +41,7 @@ namespace teltaRo.Core.ViewModels.Departments
         #endregion
 
         #region /* UTILITIES */
-        public override void Prepare()
+        public void Init()
         {
             CurrentHeading = Session.Get<HeadingDto>("SelectedHeading");
 

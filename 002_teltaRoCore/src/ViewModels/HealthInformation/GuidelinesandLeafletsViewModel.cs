@@ -28,7 +28,7 @@ namespace teltaRo.Core.ViewModels.HealthInformation
         #endregion
 
         #region /* UTILITIES */
-        public override void Prepare()
+        public void Init()
         {
             CurrentHeading = Session.Get<HeadingDto>("SelectedHeading");
            

@@ -18,7 +18,7 @@ namespace teltaRo.Core.ViewModels.Media
            
         }
 
-        public override void Prepare()
+        public void Init()
         {
             Images = Session.Get<List<string>>(ImagesListKey);
         }

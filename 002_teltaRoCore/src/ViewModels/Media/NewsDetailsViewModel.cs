@@ -7,7 +7,7 @@ namespace teltaRo.Core.ViewModels.Media
     {
         private NewsDto _currentnews;
 
-        public override void Prepare()
+        public void Init()
         {
             Currentnews = Session.Get<NewsDto>("selectedNews");
         }

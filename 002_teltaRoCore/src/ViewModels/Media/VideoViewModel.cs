@@ -7,7 +7,7 @@ namespace teltaRo.Core.ViewModels.Media
     {
         private VideoDto _video;
 
-        public override void Prepare()
+        public void Init()
         {
             Video = Session.Get<VideoDto>(SelectedVideoKey);
         }

@@ -81,6 +81,14 @@ namespace teltaRo.Core.ViewModels.Settings
 
         public async void DoSaveCommand()
         {
+            if (KeyDataService.Find<string>(BaseViewModel.AppLanguageKey) == "Arabic")
+            {
+                this.Language = this.Languages.First(x => x.Id == 1);
+            }
+            else
+            {
+                this.Language = this.Languages.First(x => x.Id == 2);
+            }
             this.Builder.LoadResources(this.Language.LangCode);
             this.SelectedAppLanguage = this.Language;
             // Update the text source (the linked textsource for this texview will have changed)
