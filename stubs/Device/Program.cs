@@ -150,13 +150,21 @@ namespace Stubs.Device
                     FirebaseMessagingService.NewToken(words[1]);
                     break;
                 case "deny":
-                    Permissions.Status[typeof(Permissions).GetNestedType(words[1])] = Permissions.RequestAnswer = PermissionStatus.Denied;
+                    var permission = typeof(Permissions).GetNestedType(words[1]);
+                    Permissions.Status[permission] = Permissions.RequestAnswer = PermissionStatus.Denied;
+                    // The Android permission behind it that the app asks Android for itself.
+                    if (permission == typeof(Permissions.Phone))
+                        AndroidHost.DeniedPermissions.Add(Android.Manifest.Permission.CallPhone);
+                    break;
+                case "file":
+                    var path = Path.GetFullPath(line.Substring(5).Trim());
+                    Handoff.PickedFile = File.Exists(path) ? path : throw new FileNotFoundException("no file " + path);
                     break;
                 case "wait":
                     Wait(double.Parse(words[1], CultureInfo.InvariantCulture) * 1000);
                     break;
                 default:
-                    throw new ArgumentException("unknown action " + words[0] + " (tap, type, pick, menu, nav, ok, cancel, date, back, reload, push, token, deny, wait, quit)");
+                    throw new ArgumentException("unknown action " + words[0] + " (tap, type, pick, menu, nav, ok, cancel, date, back, reload, push, token, deny, file, wait, quit)");
             }
         }
 
@@ -227,6 +235,8 @@ namespace Stubs.Device
                     bar.SelectedItemId = Screen.Items(bar.Menu)[i].ItemId;
                     break;
                 default:
+                    if (view is CarouselView.CarouselView carousel)
+                        carousel.CurrentItem = i;
                     var item = ((ViewGroup)view).GetChildAt(i);
                     Click(Screen.All(item).FirstOrDefault(v => v.HasOnClickListeners) ?? item);
                     break;

@@ -1,8 +1,8 @@
 // Stand-in for the Android device's screen, as text: the top activity and the fragments shown in it ("(rtl)" when its window
 // is right-to-left), the options menu, open dialogs (alerts, confirms, date pickers, loading), new toasts, what the app handed
 // to other apps, crashes and the errors tracked through AppCenter since the last screen, then each shown view: "<id name> <type>
-// "<text>" <flags>" ("-" for a view without id; containers only when they have an id and flags, images without id only with
-// flags), with the rows of lists, spinners, tab bars, bottom navigation and carousels ("*" the selected one).
+// "<text>" <flags>" ("-" for a view without id; containers only when they have an id and flags, images and fields without id
+// only with flags), with the rows of lists, spinners, tab bars, bottom navigation and carousels ("*" the selected one).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,6 +20,7 @@ using AndroidX.RecyclerView.Widget;
 using Com.Goodiebag.Pinview;
 using Google.Android.Material.Navigation;
 using Google.Android.Material.Tabs;
+using Google.Android.Material.TextField;
 using Microsoft.AppCenter.Crashes;
 using Xamarin.Essentials;
 
@@ -149,7 +150,7 @@ namespace Stubs.Device
             var text = view is Pinview pin ? pin.Value : (view as TextView)?.Text;
             var flags = Flags(view);
             if (rows != null || !string.IsNullOrEmpty(text) || view.Id != View.NoId && (!(view is ViewGroup) || flags.Length > 0)
-                || view is ImageView && flags.Length > 0)
+                || (view is ImageView || view is EditText) && flags.Length > 0)
                 _text.Append(Name(view.Id)).Append(' ').Append(view.GetType().Name).Append(text == null ? "" : " \"" + Flat(text) + "\"").Append(flags).Append('\n');
             if (rows != null)
                 for (var i = 0; i < rows.Count; i++)
@@ -168,8 +169,10 @@ namespace Stubs.Device
                 flags.Append(" disabled");
             if (view is CompoundButton button)
                 flags.Append(button.Checked ? " checked" : " unchecked");
-            if (view is TextView field && field.Text.Length == 0 && !string.IsNullOrEmpty(field.Hint))
-                flags.Append(" hint=\"").Append(Flat(field.Hint)).Append('"');
+            // A TextInputLayout's hint labels its field (also once typed into); a field's own shows while it is empty.
+            var hint = view is TextInputLayout layout ? layout.Hint : view is TextView field && field.Text.Length == 0 ? field.Hint : null;
+            if (!string.IsNullOrEmpty(hint))
+                flags.Append(" hint=\"").Append(Flat(hint)).Append('"');
             if (view is ImageView image && image.Drawable != null)
                 flags.Append(" img=").Append(image.Drawable);
             if (view is WebView web && web.Url != null)

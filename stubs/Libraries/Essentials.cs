@@ -1,6 +1,6 @@
 // Stand-in for Xamarin.Essentials. What the app hands to the device's other apps (browser, dialler, maps, share sheet) is recorded
-// in Handoff for the device stand-in to show; so are the pickers (gallery, camera, files), which return Handoff.PickedFile
-// (the file the user picks; null: the user backs out). The device's answers are settable statics: Connectivity.NetworkAccess (Internet),
+// in Handoff for the device stand-in to show; so are the pickers (gallery, camera, files): the next one takes Handoff.PickedFile
+// (the file the user picks, once; null: the user backs out). The device's answers are settable statics: Connectivity.NetworkAccess (Internet),
 // DeviceInfo (an Android phone), VersionTracking.CurrentVersion, Permissions.Status / RequestAnswer / ShowRationale (granted).
 // FileSystem.AppDataDirectory is TELTARO_DATA_DIR, or a teltaRo folder under the user's local application data (Realm keeps its file there).
 // MainThread runs through MvvmCross.Base.MvxMainThread. (Platform.Init/OnRequestPermissionsResult take Android types: the Android host's.)
@@ -39,7 +39,9 @@ namespace Xamarin.Essentials
         internal static async Task<FileResult> Pick(string kind)
         {
             await Record(kind, "");
-            return PickedFile == null ? null : new FileResult(PickedFile);
+            var picked = PickedFile;
+            PickedFile = null;
+            return picked == null ? null : new FileResult(picked);
         }
     }
 

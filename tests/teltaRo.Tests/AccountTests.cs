@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using teltaRo.Core.CommonBusiness.Contract.Dto;
@@ -200,6 +201,12 @@ namespace teltaRo.Tests
             Assert.Contains(pcr ? "\"PCR Test\"" : $"_lblDoctorName TextView \"{doctor.PhysicianNameEn}\"", device.Screen);
             Assert.Equal(!pcr, device.Screen.Contains($"_lblDoctorSpecialization TextView \"{doctor.PhysicianTitleEn}\""));
             Assert.Contains($"\"{day:MMMM dd} at {(pcr ? "09:30 AM" : "10:00 AM")}\"", device.Line("_lblTime"));
+            var picture = Path.Combine(device.DataDir, "me.png");
+            File.WriteAllBytes(picture, new byte[] { 0x89, 0x50, 0x4E, 0x47 });
+            device.Do("file " + picture);
+            Assert.Contains("handed gallery", device.Do("tap Change Profile Picture"));
+            Assert.EndsWith("img=stream", device.Line("_ivProfileImage"));
+            Assert.Equal(".png", sara.Extension);
             Assert.StartsWith("MyProfileView", device.Do("tap My Profile"));
             Assert.EndsWith("\"Female\" checked", device.Line("rbFemale"));
             Assert.EndsWith("\"Male\" unchecked", device.Line("rbMale"));

@@ -51,6 +51,10 @@ namespace teltaRo.Tests
             using var device = Open("tap rvHomeOptions Solvizo Clinics");
             Assert.Contains("marker=", device.Line("solvizoMang"));
             Assert.Contains("handed dialer +965 20000001\n", device.Do("tap txt_phone_number1"));
+            device.Do("deny Phone");
+            var refused = device.Do("tap txt_phone_number1");
+            Assert.Contains("toast Permission is required in order to make a phone call. Please give permissions from settings\n", refused);
+            Assert.DoesNotContain("handed", refused);
             Assert.Contains("handed email info@clinic.example\n", device.Do("tap txt_email_address"));
             var details = device.Do("tap ll_tab_Clinics");
             Assert.All(device.Store.Data.Clinics.Contents, c => Assert.Contains(c.ContentEn, details));
