@@ -1,53 +1,18 @@
 using Android.App;
 using Android.OS;
-using Android.Views;
-using Android.Widget;
 using teltaRo.Android.Views.Common;
 using teltaRo.Core.ViewModels;
 using teltaRo.Core.ViewModels.Common;
-using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
 
 namespace teltaRo.Android.Views
 {
     [Activity(Label = "")]
-    public class UpdateAppView : BaseActivity<UpdateAppViewModel>
+    public class UpdateAppView : ToolbarActivity<UpdateAppViewModel>
     {
-        Toolbar _toolbar;
-        TextView _toolbarTitle;
-
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            SetContentView(Resource.Layout.UpdateAppView);
-            if (BaseViewModel.IsArabic)
-                Window.DecorView.LayoutDirection = LayoutDirection.Rtl;
-            GetReferences();
-            CreateUi();
-        }
-
-        void CreateUi()
-        {
-            SetSupportActionBar(_toolbar);
-            SupportActionBar.SetDisplayHomeAsUpEnabled(ViewModel.AppVersion.IsOptionalUpdate);
-            SupportActionBar.SetDisplayShowHomeEnabled(true);
-            _toolbarTitle.Text = !BaseViewModel.IsArabic ? "Update" : "تحديث";
-        }
-
-        void GetReferences()
-        {
-            _toolbar = FindViewById<Toolbar>(Resource.Id.toolbar);
-            _toolbarTitle = FindViewById<TextView>(Resource.Id.toolbarTitle);
-        }
-
-        public override bool OnSupportNavigateUp()
-        {
-            OnBackPressed();
-            return base.OnSupportNavigateUp();
-        }
-
-        public override void OnBackPressed()
-        {
-            ViewModel.BackCommand.Execute(null);
+            SetContentView(Resource.Layout.UpdateAppView, !BaseViewModel.IsArabic ? "Update" : "تحديث", ViewModel.AppVersion.IsOptionalUpdate);
         }
     }
 }

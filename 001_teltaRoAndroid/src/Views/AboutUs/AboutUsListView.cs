@@ -1,32 +1,24 @@
 using System.ComponentModel;
 using Android.App;
 using Android.OS;
-using Android.Views;
-using Android.Widget;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.Views;
 using teltaRo.Android.Views.Achievements;
 using teltaRo.Android.Views.Common;
 using teltaRo.Core.ViewModels.AboutUs;
-using teltaRo.Core.ViewModels.Common;
-using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
 
 namespace teltaRo.Android.Views.AboutUs
 {
     [Activity(Label = "")]
-    public class AboutUsListView : BaseActivity<AboutUsListViewModel>
+    public class AboutUsListView : ToolbarActivity<AboutUsListViewModel>
     {
-        Toolbar _toolbar;
-        TextView _toolbarTitle;
         MvxListView _lstHeadings;
         bool _isFirstLoad = true;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            SetContentView(Resource.Layout.AboutUsListView);
-            if (BaseViewModel.IsArabic)
-                Window.DecorView.LayoutDirection = LayoutDirection.Rtl;
+            SetContentView(Resource.Layout.AboutUsListView, ViewModel.TextSource.GetText("msgAboutUs"));
             GetReferences();
             CreateUi();
         }
@@ -43,10 +35,6 @@ namespace teltaRo.Android.Views.AboutUs
 
         void CreateUi()
         {
-            SetSupportActionBar(_toolbar);
-            SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            SupportActionBar.SetDisplayShowHomeEnabled(true);
-            _toolbarTitle.Text = ViewModel.TextSource.GetText("msgAboutUs");
             _lstHeadings.Adapter = new CustomListAdapter(this, (IMvxAndroidBindingContext)BindingContext);
         }
 
@@ -58,20 +46,7 @@ namespace teltaRo.Android.Views.AboutUs
 
         void GetReferences()
         {
-            _toolbar = FindViewById<Toolbar>(Resource.Id.toolbar);
-            _toolbarTitle = FindViewById<TextView>(Resource.Id.toolbarTitle);
             _lstHeadings = FindViewById<MvxListView>(Resource.Id.lstHeadings);
-        }
-
-        public override bool OnSupportNavigateUp()
-        {
-            OnBackPressed();
-            return base.OnSupportNavigateUp();
-        }
-
-        public override void OnBackPressed()
-        {
-            ViewModel.BackCommand.Execute(null);
         }
     }
 }

@@ -6,15 +6,12 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using teltaRo.Core.ViewModels.Common;
-using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
 
 namespace teltaRo.Android.Views.Common
 {
     [Activity(Label = "")]
-    public class PdfContentView : BaseActivity<PdfContentViewModel>
+    public class PdfContentView : ToolbarActivity<PdfContentViewModel>
     {
-        Toolbar _toolbar;
-        TextView _toolbarTitle;
         Button _btnDownload;
         LinearLayout _llPages;
         bool _isFirstLoad = true;
@@ -22,9 +19,7 @@ namespace teltaRo.Android.Views.Common
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            SetContentView(Resource.Layout.PdfContentView);
-            if (BaseViewModel.IsArabic)
-                Window.DecorView.LayoutDirection = LayoutDirection.Rtl;
+            SetContentView(Resource.Layout.PdfContentView, ViewModel.Title);
             GetReferences();
             CreateUi();
         }
@@ -41,10 +36,6 @@ namespace teltaRo.Android.Views.Common
 
         void CreateUi()
         {
-            SetSupportActionBar(_toolbar);
-            SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            SupportActionBar.SetDisplayShowHomeEnabled(true);
-            _toolbarTitle.Text = ViewModel.Title;
             _btnDownload.Visibility = ViewModel.AllowDownload ? ViewStates.Visible : ViewStates.Gone;
         }
 
@@ -73,21 +64,8 @@ namespace teltaRo.Android.Views.Common
 
         void GetReferences()
         {
-            _toolbar = FindViewById<Toolbar>(Resource.Id.toolbar);
-            _toolbarTitle = FindViewById<TextView>(Resource.Id.toolbarTitle);
             _btnDownload = FindViewById<Button>(Resource.Id.btnDownload);
             _llPages = FindViewById<LinearLayout>(Resource.Id.llPages);
-        }
-
-        public override bool OnSupportNavigateUp()
-        {
-            OnBackPressed();
-            return base.OnSupportNavigateUp();
-        }
-
-        public override void OnBackPressed()
-        {
-            ViewModel.BackCommand.Execute(null);
         }
     }
 }

@@ -8,17 +8,13 @@ using MvvmCross.Platforms.Android.Binding.Views;
 using teltaRo.Android.Views.Achievements;
 using teltaRo.Android.Views.Common;
 using teltaRo.Android.Views.PatientsAndVisitors;
-using teltaRo.Core.ViewModels.Common;
 using teltaRo.Core.ViewModels.Departments;
-using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
 
 namespace teltaRo.Android.Views.Departments
 {
     [Activity(Label = "")]
-    public class DepartmentHeadingsListView : BaseActivity<DepartmentHeadingsListViewModel>
+    public class DepartmentHeadingsListView : ToolbarActivity<DepartmentHeadingsListViewModel>
     {
-        Toolbar _toolbar;
-        TextView _toolbarTitle;
         LinearLayout _llCarousel;
         CarouselView.CarouselView _cvData;
         MvxListView _lstHeadings;
@@ -26,19 +22,13 @@ namespace teltaRo.Android.Views.Departments
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            SetContentView(Resource.Layout.DepartmentHeadingsListView);
-            if (BaseViewModel.IsArabic)
-                Window.DecorView.LayoutDirection = LayoutDirection.Rtl;
+            SetContentView(Resource.Layout.DepartmentHeadingsListView, ViewModel.CurrentDepartment.Name);
             GetReferences();
             CreateUi();
         }
 
         void CreateUi()
         {
-            SetSupportActionBar(_toolbar);
-            SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            SupportActionBar.SetDisplayShowHomeEnabled(true);
-            _toolbarTitle.Text = ViewModel.CurrentDepartment.Name;
             _lstHeadings.Adapter = new CustomListAdapter(this, (IMvxAndroidBindingContext)BindingContext);
 
             if (ViewModel.DeptBanners?.Count > 0)
@@ -52,22 +42,9 @@ namespace teltaRo.Android.Views.Departments
 
         void GetReferences()
         {
-            _toolbar = FindViewById<Toolbar>(Resource.Id.toolbar);
-            _toolbarTitle = FindViewById<TextView>(Resource.Id.toolbarTitle);
             _llCarousel = FindViewById<LinearLayout>(Resource.Id.llCarousel);
             _cvData = FindViewById<CarouselView.CarouselView>(Resource.Id.cvData);
             _lstHeadings = FindViewById<MvxListView>(Resource.Id.lstHeadings);
-        }
-
-        public override bool OnSupportNavigateUp()
-        {
-            OnBackPressed();
-            return base.OnSupportNavigateUp();
-        }
-
-        public override void OnBackPressed()
-        {
-            ViewModel.BackCommand.Execute(null);
         }
     }
 }

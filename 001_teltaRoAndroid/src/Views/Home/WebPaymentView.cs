@@ -1,58 +1,34 @@
 using Android.App;
 using Android.OS;
-using Android.Views;
 using Android.Webkit;
-using Android.Widget;
 using teltaRo.Android.Views.Common;
 using teltaRo.Core.ViewModels.Common;
 using teltaRo.Core.ViewModels.Home;
-using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
 
 namespace teltaRo.Android.Views.Home
 {
     [Activity(Label = "")]
-    public class WebPaymentView : BaseActivity<WebPaymentViewModel>
+    public class WebPaymentView : ToolbarActivity<WebPaymentViewModel>
     {
-        Toolbar _toolbar;
-        TextView _toolbarTitle;
         WebView _webview;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            SetContentView(Resource.Layout.WebPaymentView);
-            if (BaseViewModel.IsArabic)
-                Window.DecorView.LayoutDirection = LayoutDirection.Rtl;
+            SetContentView(Resource.Layout.WebPaymentView, !BaseViewModel.IsArabic ? "Payment" : "الدفع");
             GetReferences();
             CreateUi();
         }
 
         void CreateUi()
         {
-            SetSupportActionBar(_toolbar);
-            SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            SupportActionBar.SetDisplayShowHomeEnabled(true);
-            _toolbarTitle.Text = !BaseViewModel.IsArabic ? "Payment" : "الدفع";
             _webview.SetWebViewClient(new PaymentWebViewClient(ViewModel.LoadCommand));
             _webview.LoadUrl(ViewModel.Url);
         }
 
         void GetReferences()
         {
-            _toolbar = FindViewById<Toolbar>(Resource.Id.toolbar);
-            _toolbarTitle = FindViewById<TextView>(Resource.Id.toolbarTitle);
             _webview = FindViewById<WebView>(Resource.Id.webview);
-        }
-
-        public override bool OnSupportNavigateUp()
-        {
-            OnBackPressed();
-            return base.OnSupportNavigateUp();
-        }
-
-        public override void OnBackPressed()
-        {
-            ViewModel.BackCommand.Execute(null);
         }
     }
 }
