@@ -256,7 +256,6 @@ namespace teltaRo.Tests
             using var device = new Device();
             device.Start();
             Drawer(device, "Settings");
-            device.Do("pick MvxSpinner Arabic");
             Assert.StartsWith("MainView > HomeFragment (rtl)", device.Do("tap Save"));
             Assert.Contains("alert يرجى تسجيل الدخول لعرض الحساب.", device.Do("nav navigationMyAccount"));
             device.Do("ok");
