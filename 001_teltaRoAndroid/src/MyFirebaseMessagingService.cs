@@ -36,7 +36,7 @@ namespace teltaRo.Android
 
         private void SendNotification(RemoteMessage message)
         {
-            if (message.GetNotification() != null && message.Data.Count > 0)
+            if (message.GetNotification() != null)
             {
                 var title = message.GetNotification().Title;
                 var body = message.GetNotification().Body;
@@ -45,10 +45,10 @@ namespace teltaRo.Android
                 var channelName = "Broadcast";
                 var channelImportance = NotificationImportance.High;
 
-                var intent = new Intent();
+                var intent = new Intent(this, typeof(Views.SplashScreen));
                 var taskStackBuilder = global::Android.App.TaskStackBuilder.Create(this);
                 taskStackBuilder.AddNextIntent(intent);
-                var pendingIntent = PendingIntent.GetActivity(this, 0, intent, PendingIntentFlags.Immutable);
+                var pendingIntent = taskStackBuilder.GetPendingIntent(0, PendingIntentFlags.Immutable);
                 var defaultSoundUri = RingtoneManager.GetDefaultUri(RingtoneType.Notification);
                 var notificationBuilder = new NotificationCompat.Builder(this, channelID)
                     .SetContentText(body)

@@ -90,7 +90,7 @@ namespace teltaRo.Core
 
         public static string GetExtension(string url)
         {
-            return url.Substring(url.LastIndexOf('.'));
+            return System.IO.Path.GetExtension(new Uri(url).AbsolutePath);
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Realms
         public ulong SchemaVersion { get; set; }
     }
 
-    public class Realm
+    public class Realm : IDisposable
     {
         private static readonly Dictionary<string, Store> Stores = new Dictionary<string, Store>();
         private readonly Store _store;
@@ -51,6 +51,11 @@ namespace Realms
                 if (store.Stale)
                     store.Load();
             return new Realm(store);
+        }
+
+        // The instance holds no handle of its own: its store stays open for the other instances of the path.
+        public void Dispose()
+        {
         }
 
         public void Write(Action action)

@@ -113,12 +113,19 @@ namespace teltaRo.Tests
                 device.Do("type " + field);
             Assert.Contains("alert * Please enter a valid Mobile Number\\n* Please enter a valid Email Address [ok: Ok]", device.Do("tap btnRegister"));
             device.Do("ok");
-            device.Do("type etEmail omar.k@example.com");
+            device.Do("type etEmail omar|k@example.com");
             device.Do("type etMobile +96550000002");
+            Assert.Contains("alert * Please enter a valid Email Address [ok: Ok]", device.Do("tap btnRegister"));
+            device.Do("ok");
+            device.Do("type etEmail omar.k+app@mail.example-health.com.kw");
             Assert.Contains("alert Validation Error: Phone no Already Exists [ok: OK]", device.Do("tap btnRegister"));
             device.Do("ok");
             device.Do("type etMobile +965 5000-0003");
             Assert.StartsWith("OtpVerificationView", device.Do("tap btnRegister"));
+
+            // The phone is taken while the code is on its way: the server refuses the sign-up, and says so.
+            device.Store.Data.Users.Add(new UserDto { Id = 99, MobileNumber = "+965 5000-0003" });
+            Assert.Contains("alert Oops, something went wrong. Please try again.", device.Do("type pinView " + device.Store.Otps["+965 5000-0003"]));
         }
 
         [Fact]

@@ -26,7 +26,7 @@ namespace teltaRo.Tests
         }
 
         [Fact]
-        public void NewTokenIsKeptAndSentForTheUserAndPushesWithDataAreNotified()
+        public void NewTokenIsKeptAndSentForTheUserAndPushesAreNotified()
         {
             using var device = new Device();
             device.Start();
@@ -38,7 +38,7 @@ namespace teltaRo.Tests
 
             device.Do("token fcm-sara-2");
             Assert.Contains("handed notification Clinic hours: Open today until 8 PM\n", device.Do("push Clinic hours|Open today until 8 PM|type=news"));
-            Assert.DoesNotContain("handed", device.Do("push Clinic hours|No data, no notification"));
+            Assert.Contains("handed notification Clinic hours: No data, still notified\n", device.Do("push Clinic hours|No data, still notified"));
 
             device.Start();
             Assert.Equal(device.Store.Data.Users.Single(u => u.Username == "sara@example.com").Id, device.Store.FcmTokens["fcm-sara-2"]);

@@ -1,4 +1,5 @@
 using System.Linq;
+using teltaRo.Core.CommonBusiness.Contract.Dto;
 using Xunit;
 
 namespace teltaRo.Tests
@@ -32,8 +33,13 @@ namespace teltaRo.Tests
         [Fact]
         public void RoomShowsItsTextAndPictures()
         {
-            using var device = Open("tap myToolbar", "tap navigationViewFragment Patients & Visitors");
-            var room = device.Store.Data.PatientsAndVisitors.PatientRooms[0];
+            using var device = new Device();
+            var rooms = device.Store.Data.PatientsAndVisitors.PatientRooms;
+            rooms[2].Contents.RemoveAll(c => c.Type == ContentType.Image);
+            device.Start();
+            device.Do("tap myToolbar");
+            Assert.Contains("2: " + rooms[2].NameEn, device.Do("tap navigationViewFragment Patients & Visitors"));
+            var room = rooms[0];
             var page = device.Do("tap rv_rooms " + room.NameEn);
             Assert.Contains(room.NameEn, device.Line("txt_header_1"));
             Assert.All(room.Contents, c => Assert.Contains(c.ContentEn, page));
@@ -109,6 +115,7 @@ namespace teltaRo.Tests
             var csr = device.Do("tap lstHeadings Corporate Social Responsibility");
             Assert.Contains(about[3].Contents[0].ContentEn, csr);
             Assert.Contains(about[3].Contents[3].ContentEn, csr);
+            Assert.Contains(about[3].Contents[4].ContentEn + " | " + about[3].Contents[5].ContentEn, csr);
         }
 
         [Fact]

@@ -20,11 +20,18 @@ namespace teltaRo.Android.Utilities
 
         private async void Deliver(Task<FileResult> pick, Action<Stream> pictureAvailable, Action assumeCancelled)
         {
-            var file = await pick;
-            if (file == null)
+            try
+            {
+                var file = await pick;
+                if (file == null)
+                    assumeCancelled();
+                else
+                    pictureAvailable(await file.OpenReadAsync());
+            }
+            catch (Exception)
+            {
                 assumeCancelled();
-            else
-                pictureAvailable(await file.OpenReadAsync());
+            }
         }
     }
 }

@@ -55,12 +55,12 @@ public static class PermissionHelper
     {
         return await MainThread.InvokeOnMainThreadAsync<bool>(async () =>
         {
-            PermissionStatus result = await Permissions.CheckStatusAsync<Permissions.StorageRead>();
+            PermissionStatus result = await Permissions.CheckStatusAsync<Permissions.StorageWrite>();
 
 
             if (result != PermissionStatus.Granted)
             {
-                result = await Permissions.RequestAsync<Permissions.StorageRead>();
+                result = await Permissions.RequestAsync<Permissions.StorageWrite>();
 
             }
 

@@ -194,8 +194,8 @@ namespace teltaRo.Core.ViewModels
             // Update the text source (the linked textsource for this texview will have changed)
             await this.RaisePropertyChanged(() => this.TextSource);
 
-            KeyDataService.Save(BaseViewModel.AppLanguageKey, this.SelectedLanguage);
-            Session.Add(BaseViewModel.AppLanguageKey, this.SelectedLanguage);
+            KeyDataService.Save(BaseViewModel.AppLanguageKey, this.SelectedAppLanguage.LangName);
+            Session.Add(BaseViewModel.AppLanguageKey, this.SelectedAppLanguage.LangName);
 
             var navigateParams = new Dictionary<string, object>();
             navigateParams.Add("Refresh", true);

@@ -543,7 +543,6 @@ namespace Android.App
 
     public class PendingIntent : Java.Lang.Object
     {
-        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent();
     }
 
     public class TaskStackBuilder : Java.Lang.Object
@@ -551,5 +550,7 @@ namespace Android.App
         public static TaskStackBuilder Create(Context context) => new TaskStackBuilder();
 
         public TaskStackBuilder AddNextIntent(Intent nextIntent) => this;
+
+        public PendingIntent GetPendingIntent(int requestCode, PendingIntentFlags flags) => new PendingIntent();
     }
 }

@@ -40,6 +40,10 @@ namespace Android.OS
 
         public static ParcelFileDescriptor Open(Java.IO.File file, ParcelFileMode mode) =>
             System.IO.File.Exists(file.Path) ? new ParcelFileDescriptor(file.Path) : throw new FileNotFoundException(file.Path);
+
+        public void Close()
+        {
+        }
     }
 }
 

@@ -5,6 +5,7 @@ using Android.Graphics.Pdf;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
+using teltaRo.Core.Core.ExceptionHandling;
 using teltaRo.Core.ViewModels.Common;
 
 namespace teltaRo.Android.Views.Common
@@ -47,19 +48,39 @@ namespace teltaRo.Android.Views.Common
 
         void ShowPages()
         {
-            var renderer = new PdfRenderer(ParcelFileDescriptor.Open(new Java.IO.File(ViewModel.PdfStream.Name), ParcelFileMode.ReadOnly));
-            for (int i = 0; i < renderer.PageCount; i++)
+            ParcelFileDescriptor descriptor = null;
+            PdfRenderer renderer = null;
+            try
             {
-                var page = renderer.OpenPage(i);
-                var bitmap = Bitmap.CreateBitmap(page.Width, page.Height, Bitmap.Config.Argb8888);
-                page.Render(bitmap, null, null, PdfRenderMode.ForDisplay);
-                page.Close();
+                descriptor = ParcelFileDescriptor.Open(new Java.IO.File(ViewModel.PdfStream.Name), ParcelFileMode.ReadOnly);
+                renderer = new PdfRenderer(descriptor);
+                for (int i = 0; i < renderer.PageCount; i++)
+                {
+                    var page = renderer.OpenPage(i);
+                    var bitmap = Bitmap.CreateBitmap(page.Width, page.Height, Bitmap.Config.Argb8888);
+                    try
+                    {
+                        page.Render(bitmap, null, null, PdfRenderMode.ForDisplay);
+                    }
+                    finally
+                    {
+                        page.Close();
+                    }
 
-                var imageView = new ImageView(this);
-                imageView.SetImageBitmap(bitmap);
-                _llPages.AddView(imageView);
+                    var imageView = new ImageView(this);
+                    imageView.SetImageBitmap(bitmap);
+                    _llPages.AddView(imageView);
+                }
             }
-            renderer.Close();
+            catch (System.Exception exception)
+            {
+                ExceptionHandler.HandleException(exception, "msgReportNotFound");
+            }
+            finally
+            {
+                renderer?.Close();
+                descriptor?.Close();
+            }
         }
 
         void GetReferences()

@@ -40,7 +40,7 @@ namespace teltaRo.Android.Views.Common
 
             tf.SetBackgroundColor(context.Resources.GetColor(Resource.Color.White));
             tf.SetTextColor(context.Resources.GetColor(Resource.Color.DarkBlue));
-            tf.TextSize = 16;
+            tf.TextSize = textSize;
 
             tf.SetPadding(Helper.dpToPx(5), Helper.dpToPx(5), Helper.dpToPx(5), Helper.dpToPx(5));
 
@@ -86,7 +86,7 @@ namespace teltaRo.Android.Views.Common
         public static TextView CreateHeadingSeperator(Context context, bool horizontal = true, int width = 2)
         {
             TextView v = new TextView(context);
-            v.LayoutParameters = horizontal ? new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, width) : new LinearLayout.LayoutParams(Helper.dpToPx(width), LinearLayout.LayoutParams.MatchParent, 1f) { BottomMargin = Helper.IsTabletDevice() ? Helper.dpToPx(20) : Helper.dpToPx(10) };
+            v.LayoutParameters = horizontal ? new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, width) { BottomMargin = Helper.IsTabletDevice() ? Helper.dpToPx(20) : Helper.dpToPx(10) } : new LinearLayout.LayoutParams(Helper.dpToPx(width), LinearLayout.LayoutParams.MatchParent, 1f) { BottomMargin = Helper.IsTabletDevice() ? Helper.dpToPx(20) : Helper.dpToPx(10) };
             v.SetBackgroundColor(context.Resources.GetColor(Resource.Color.LightBlue));
             return v;
         }
@@ -147,7 +147,7 @@ namespace teltaRo.Android.Views.Common
 
                 if (content.Underline)
                 {
-                    textView.PaintFlags = PaintFlags.UnderlineText;
+                    textView.PaintFlags |= PaintFlags.UnderlineText;
                 }
 
                 if (content.Type == ContentType.CardText)
@@ -216,7 +216,7 @@ namespace teltaRo.Android.Views.Common
 
                 var imageView = new ImageView(Helper.CurrentActivity);
 
-                imageView.LayoutParameters = Helper.IsTabletDevice() ? new LinearLayout.LayoutParams(Helper.dpToPx(200), Helper.dpToPx(200)) : new LinearLayout.LayoutParams(Helper.dpToPx(150), Helper.dpToPx(150)) { BottomMargin = Helper.IsTabletDevice() ? Helper.dpToPx(10) : Helper.dpToPx(5) };
+                imageView.LayoutParameters = Helper.IsTabletDevice() ? new LinearLayout.LayoutParams(Helper.dpToPx(200), Helper.dpToPx(200)) { BottomMargin = Helper.dpToPx(10) } : new LinearLayout.LayoutParams(Helper.dpToPx(150), Helper.dpToPx(150)) { BottomMargin = Helper.IsTabletDevice() ? Helper.dpToPx(10) : Helper.dpToPx(5) };
 
                 LinearLayout.LayoutParams lpp = (LinearLayout.LayoutParams)imageView.LayoutParameters;
                 lpp.Gravity = GravityFlags.Center;

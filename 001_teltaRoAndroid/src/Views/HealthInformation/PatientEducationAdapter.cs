@@ -141,6 +141,7 @@ namespace teltaRo.Android.Views.HealthInformation
                 foreach (LinearLayout r in Rows)
                 { _llDetails.AddView(r); }
                 _llDetails.Visibility = heading.IsExpanded?ViewStates.Visible:ViewStates.Gone;
+                IvTransDropdown.SetBackgroundResource(heading.IsExpanded?Resource.Drawable.drop_up:Resource.Drawable.drop_down);
             }
         }
     }

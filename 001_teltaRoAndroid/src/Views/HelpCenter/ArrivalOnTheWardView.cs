@@ -198,10 +198,11 @@ namespace teltaRo.Android.Views.HelpCenter
 
             _txtHeaderTitle.Text = heading.Title;
             var arrivalWardList = heading.Items;
-            if (arrivalWardList != null)
+            if (arrivalWardList != null && arrivalWardList.Count > 0)
             {
                 _txtDetails.Text = arrivalWardList[0].Details;
                 _llDetails.Visibility = heading.IsExpanded ? ViewStates.Visible : ViewStates.Gone;
+                IvTransDropdown.SetBackgroundResource(heading.IsExpanded ? Resource.Drawable.minusgreen : Resource.Drawable.plusgrey);
             }
         }
     }

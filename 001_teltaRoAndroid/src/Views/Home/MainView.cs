@@ -393,7 +393,7 @@ namespace teltaRo.Android.Views.Home
 
         private void DisplayDirectionFragment()
         {
-            _toolbarTitle.Text = BaseViewModel.IsArabic ? "اتصل بنا" : "Account";
+            _toolbarTitle.Text = BaseViewModel.IsArabic ? "الحساب" : "Account";
             _bottomNavigationView.Menu.FindItem(Resource.Id.navigationMyAccount).SetChecked(true);
             _selectedNavItemId = Resource.Id.navigationMyAccount;
             var transaction = SupportFragmentManager.BeginTransaction();

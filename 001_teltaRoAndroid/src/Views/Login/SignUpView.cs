@@ -67,7 +67,7 @@ namespace teltaRo.Android.Views.Login
 				_edtxtCountry.Gravity = GravityFlags.Right;
 				_edtxtCivilId.Gravity = GravityFlags.Right;
 			}
-			_edtxtEmailAddress.InputType = global::Android.Text.InputTypes.TextVariationEmailAddress;
+			_edtxtEmailAddress.InputType = global::Android.Text.InputTypes.ClassText | global::Android.Text.InputTypes.TextVariationEmailAddress;
 			_edtxtMobileNumber.InputType = global::Android.Text.InputTypes.ClassPhone;
 			_edtxtCivilId.InputType = global::Android.Text.InputTypes.ClassNumber;
 			_rbMale.Text = BaseViewModel.IsArabic? "ذكر" : "Male";

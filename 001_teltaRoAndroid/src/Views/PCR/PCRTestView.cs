@@ -129,7 +129,7 @@ namespace teltaRo.Android.Views.PCR
 
             txtPcrType.Hint = BaseViewModel.IsArabic ? "نوع اختبار PCR" : "PCR Test Type";
             txtSelectDate.Hint = BaseViewModel.IsArabic ? "التاريخ" : "Date";
-            txtApptType.Hint = BaseViewModel.IsArabic ? "التاريخ" : "Time slot*";
+            txtApptType.Hint = BaseViewModel.IsArabic ? "الفترة الزمنية*" : "Time slot*";
 
             txtActualAddress.Hint = BaseViewModel.IsArabic ? "العناون الحالي" : "Your Address";
             txtname.Hint = BaseViewModel.IsArabic ? "الأسم (وفقا للبطاقة المدنية )" : "Name (As per Civil Id)";

@@ -60,6 +60,7 @@ namespace teltaRo.Android.Views.PatientsAndVisitors
                     imageView.SetImageResource(Resource.Drawable.info_wardarrival);
                     break;
                 default:
+                    imageView.SetImageDrawable(null);
                     break;
             }
 

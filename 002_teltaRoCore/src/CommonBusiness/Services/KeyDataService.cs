@@ -14,13 +14,14 @@ namespace teltaRo.Core.CommonBusiness.Services
 
         public T Find<T>(string key)
         {
-            var keyData = GetRealm().Find<KeyData>(key);
+            using var realm = GetRealm();
+            var keyData = realm.Find<KeyData>(key);
             return keyData == null ? default(T) : JsonConvert.DeserializeObject<T>(keyData.CodeDescription);
         }
 
         public void Save<T>(string key, T value)
         {
-            var realm = GetRealm();
+            using var realm = GetRealm();
             realm.Write(() =>
             {
                 realm.Add(new KeyData { Code = key, CodeDescription = JsonConvert.SerializeObject(value) }, update: true);

@@ -4,6 +4,7 @@ using MvvmCross.Plugin.Messenger;
 using teltaRo.Core.Common.Core;
 using System;
 using System.Collections.Generic;
+using System.Threading;
 
 namespace teltaRo.Core.Core.ExceptionHandling
 {
@@ -37,7 +38,9 @@ namespace teltaRo.Core.Core.ExceptionHandling
             }
         }
 
-        private IDictionary<string, object> Context { get; set; }
+        private readonly ThreadLocal<IDictionary<string, object>> _context = new ThreadLocal<IDictionary<string, object>>();
+
+        private IDictionary<string, object> Context { get => _context.Value; set => _context.Value = value; }
 
         public Exception HandleException(Exception exception, Guid handlingInstanceId, IDictionary<string, object> context)
         {

@@ -9,7 +9,7 @@ namespace teltaRo.Core.Core.ExceptionHandling
     {
         public override  Exception Handle(Exception exception, string msgres)
         {
-            var msg = "Connection Error";
+            var msg = string.IsNullOrEmpty(msgres) ? "Connection Error" : TextSource.GetText(msgres);
 
             if (!IsSilent())
             {

@@ -40,7 +40,7 @@ namespace teltaRo.Core.ViewModels.AboutUs
 
                     for (int i = 0; i < text.Count; i++)
                     {
-                        if (i >= heading.Count - 1)
+                        if (i >= heading.Count)
                         {
                             Contents.Add(new CSRHeadingDto()
                             {

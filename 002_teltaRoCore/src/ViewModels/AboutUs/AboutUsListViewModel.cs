@@ -98,6 +98,7 @@ namespace teltaRo.Core.ViewModels.AboutUs
                 if(aboutUsData != null)
                 {
                     Headings = aboutUsData;
+                    NewHeadings = KeyDataService.Find<List<HeadingDto>>("AboutUsHeadings") ?? NewHeadings;
                 }
             }
             
@@ -124,6 +125,7 @@ namespace teltaRo.Core.ViewModels.AboutUs
 
                 //Assign to local data result
                 KeyDataService.Save("AboutUsData", Headings);
+                KeyDataService.Save("AboutUsHeadings", NewHeadings);
             }
             catch (Exception ex)
             {

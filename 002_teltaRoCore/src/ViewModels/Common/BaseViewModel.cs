@@ -245,11 +245,11 @@ namespace teltaRo.Core.ViewModels.Common
             }
         }
 
-        void DoWhatsappCommand()
+        async void DoWhatsappCommand()
         {
             try
             {
-                Browser.OpenAsync("https://wa.me/10000000000", BrowserLaunchMode.SystemPreferred);
+                await Browser.OpenAsync("https://wa.me/10000000000", BrowserLaunchMode.SystemPreferred);
             }
             catch (Exception)
             {
@@ -634,7 +634,7 @@ namespace teltaRo.Core.ViewModels.Common
                 try
                 {
                     var realmConfiguration = new RealmConfiguration { SchemaVersion = RealmSchemaVersion };
-                    var realm = Realm.GetInstance(realmConfiguration);
+                    using var realm = Realm.GetInstance(realmConfiguration);
                     // Need a write transaction to delete any data.
                     realm.Write(() =>
                     {
@@ -643,8 +643,9 @@ namespace teltaRo.Core.ViewModels.Common
 
                     KeyDataService.Save<string>(AppLanguageKey, appLanguage);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    ExceptionHandler.HandleException(ex, "", false);
                 }
 
 

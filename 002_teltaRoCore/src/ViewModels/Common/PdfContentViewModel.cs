@@ -94,7 +94,8 @@ namespace teltaRo.Core.ViewModels.Common
                     }
 
                     var uri = new Uri(new Uri(Environment.GetEnvironmentVariable("TELTARO_API_URL") ?? ContentUrl), new Uri(ContentUrl).PathAndQuery);
-                    var pdfBytes = await new WebClient().DownloadDataTaskAsync(uri);
+                    using var webClient = new WebClient();
+                    var pdfBytes = await webClient.DownloadDataTaskAsync(uri);
 
                     using var pdfFile = new FileStream(localPath, FileMode.Create);
                     for (int i = 0; i < pdfBytes.Length; i++)

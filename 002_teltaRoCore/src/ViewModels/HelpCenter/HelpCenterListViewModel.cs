@@ -162,31 +162,31 @@ namespace teltaRo.Core.ViewModels.HelpCenter
             try
             {
                 PatientAndVisitorsResultDto resultDto = await RefitClient.GetPatientAndVisitorsContent();
-                PatientInformations = resultDto.PatientInformation;
 
-                PatientInformations.Add(new HeadingDto
+                resultDto.PatientInformation.Add(new HeadingDto
                 {
                     NameEn = "Hospital Guide",
                     NameAr = "دليل المستشفى",
                 });
 
-                PatientInformations.Add(new HeadingDto
+                resultDto.PatientInformation.Add(new HeadingDto
                 {
                     NameEn = "Delivery Packages",
                     NameAr = "حزم التسليم",
                 });
 
-                PatientInformations.Add(new HeadingDto
+                resultDto.PatientInformation.Add(new HeadingDto
                 {
                     NameEn = "Other Services",
                     NameAr = "خدمات أخرى",
                 });
 
-                PatientInformations.Add(new HeadingDto
+                resultDto.PatientInformation.Add(new HeadingDto
                 {
                     NameEn = "Feedback",
                     NameAr = "استجابة",
                 });
+                PatientInformations = resultDto.PatientInformation;
 
                 Facilities = resultDto.Facilities;
             }

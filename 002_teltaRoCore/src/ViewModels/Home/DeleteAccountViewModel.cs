@@ -103,15 +103,16 @@ namespace teltaRo.Core.ViewModels.Home
                 var config = new RealmConfiguration();
                 config.SchemaVersion = BaseViewModel.RealmSchemaVersion;
 
-                Realm realm = Realm.GetInstance(config);
+                using Realm realm = Realm.GetInstance(config);
                 realm.Write(() =>
                 {
                     realm.RemoveAll();
                 });
                 KeyDataService.Save<string>(BaseViewModel.AppLanguageKey, l);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ExceptionHandler.HandleException(ex, "", false);
             }
 
             FcmToken = fcmToken;

@@ -120,7 +120,7 @@ namespace teltaRo.Core.ViewModels.Home
         }
         public void Filter()
         {
-            if (SelectedDepartment.Equals("All") || SelectedDepartment.Equals("الكل"))
+            if (SelectedDepartment == null || SelectedDepartment.Equals("All") || SelectedDepartment.Equals("الكل"))
             {
                 SelectedPhysicians = Physicians;
             }

@@ -188,7 +188,7 @@ namespace teltaRo.Core.ViewModels.Home
                 DepartmentDto department = value;
                 if (PhysicianId == 0)
                 {
-                    if (department.Doctors.Count == 0)
+                    if (department?.Doctors == null || department.Doctors.Count == 0)
                     {
                         PreferredDoctor = new PhysicianDto();
                     }

@@ -145,10 +145,14 @@ namespace teltaRo.Core.ViewModels.Login
                     KeyDataService.Save("CurrentUser", result.User);
                     await NavigationService.Navigate<MainViewModel>(null);
                 }
+                else
+                {
+                    await Prompt.AlertAsync((IsArabic ? "شيء ما حدث بشكل خاطئ. حاول مرة أخرى." : "Oops, something went wrong. Please try again."), "", "OK");
+                }
             }
             catch (Exception ex)
             {
-                teltaRo.Core.Common.Core.AlneliaEventHandler.CurrentHandler.Track(ex);
+                Core.ExceptionHandling.ExceptionHandler.HandleException(ex, "msgConnectionError");
             }
             Messenger.Publish(new BackgroundActivityMessage(this) { IsActive = false });
         }

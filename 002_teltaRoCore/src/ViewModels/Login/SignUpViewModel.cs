@@ -274,7 +274,7 @@ namespace teltaRo.Core.ViewModels.Login
             if (string.IsNullOrEmpty(email))
                 return false;
 
-            var regExPattern = @"^[a-z][a-z|0-9|]*([_][a-z|0-9]+)*([.][a-z|0-9]+([_][a-z|0-9]+)*)?@[a-z][a-z|0-9|]*\.([a-z][a-z|0-9]*(\.[a-z][a-z|0-9]*)?)$";
+            var regExPattern = @"^[a-z0-9_%+-]+(\.[a-z0-9_%+-]+)*@[a-z0-9-]+(\.[a-z0-9-]+)+$";
             var regex = new Regex(regExPattern, RegexOptions.IgnoreCase);
             if (regex.Match(email.Trim()).Success)
                 return true;

@@ -50,7 +50,7 @@ namespace teltaRo.Core.ViewModels.Media
                 },
                  new MagazineDto
                  {
-                     Id=4,
+                     Id=5,
                      TitleEn= "Al-Solvizo News 2011",
                      TitleAr= "Al-Solvizo News 2011",
                      ImageUrl = "http://www.newsolvizo.example/articles_thumb/jan2011newsletter.jpg",

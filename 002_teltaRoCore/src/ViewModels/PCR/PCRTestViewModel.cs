@@ -596,7 +596,11 @@ namespace teltaRo.Core.ViewModels.PCR
           Gender = GenderEnum,
           PurposeType = PurposeEnum,
           PaymentType = PaymentTypeEnum,
-          TestType = TestTypeEnum
+          TestType = TestTypeEnum,
+          Photo = Photo,
+          Document = Document,
+          CivilIdPhoto = CivilIdPhoto,
+          CivilIdDocument = CivilIdDocument
         };
         var result = await RefitClient.CreatePcrTestBooking(input);
 

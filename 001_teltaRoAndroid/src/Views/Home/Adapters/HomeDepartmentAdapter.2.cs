@@ -232,7 +232,7 @@ namespace teltaRo.Android.Views.Home.Adapters
                         .Select(x => BaseViewModel.IsArabic ? x.ContentAr : x.ContentEn)
                         .ToList();
 
-            var url = imgUrl.First();
+            var url = imgUrl.FirstOrDefault();
             ImageService.Instance.LoadUrl(url)
                  .LoadingPlaceholder("ic_placeholder.jpg", ImageSource.ApplicationBundle)
                  .ErrorPlaceholder("ic_error.png", ImageSource.ApplicationBundle)

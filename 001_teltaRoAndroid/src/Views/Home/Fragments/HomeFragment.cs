@@ -85,6 +85,7 @@ namespace teltaRo.Android.Views.Home.Fragments
 
             CreateUi();
 
+            _token?.Dispose();
             _token = ViewModel.WeakSubscribe(ViewModelPropertyChanged);
         }
 

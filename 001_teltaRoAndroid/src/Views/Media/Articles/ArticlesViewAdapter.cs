@@ -28,7 +28,7 @@ namespace teltaRo.Android.Views.Media.Articles
             var bindingContext = new MvxAndroidBindingContext(parent.Context, this.BindingContext.LayoutInflaterHolder);
 
             return new PictureGalleryItemViewHolder(
-                InflateViewForHolder(parent, viewType, this.BindingContext), bindingContext,
+                InflateViewForHolder(parent, viewType, bindingContext), bindingContext,
                 _vm, _context);
         }
 

@@ -55,6 +55,10 @@ namespace teltaRo.Core.CommonBusiness.Contract.Dto
         public PcrPaymentType PaymentType { get; set; }
         public PcrTestType TestType { get; set; }
         public PcrPaymentStatus PaymentStatus { get; set; }
+        public FileDto Photo { get; set; }
+        public FileDto Document { get; set; }
+        public FileDto CivilIdPhoto { get; set; }
+        public FileDto CivilIdDocument { get; set; }
     }
 
     public class PcrTestSearchDto
