@@ -1,5 +1,5 @@
 using Android.App;
-using LanreRo.Core.ViewModels.Login;
+using teltaRo.Core.ViewModels.Login;
 using MvvmCross.Platforms.Android.Presenters;
 using MvvmCross.Presenters.Attributes;
 using MvvmCross.ViewModels;

@@ -134,7 +134,7 @@ namespace teltaRo.Core.ViewModels
                     IsArabic ? "يرجى تسجيل الدخول لحجز اختبار PCR" : "Please login to book a PCR Test",
                     "",
                     "OK");
-                await this.NavigationService.Navigate<LanreRo.Core.ViewModels.Login.LoginViewModel>();
+                await this.NavigationService.Navigate<teltaRo.Core.ViewModels.Login.LoginViewModel>();
             }
             else
                 await this.NavigationService.Navigate<PCRTestViewModel>();

@@ -11,7 +11,7 @@ using AndroidX.DrawerLayout.Widget;
 using AndroidX.RecyclerView.Widget;
 using CarouselView;
 using Google.Android.Material.TextField;
-using LanreRo.Core.ViewModels.Login;
+using teltaRo.Core.ViewModels.Login;
 using teltaRo.Android.Views.Common;
 using teltaRo.Core.ViewModels.Common;
 using FFImageLoading;

@@ -1,4 +1,4 @@
-using LanreRo.Core.ViewModels.Login;
+using teltaRo.Core.ViewModels.Login;
 using JetBrains.Annotations;
 using MvvmCross.Commands;
 using MvvmCross.Localization;
@@ -22,7 +22,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using MvvmCross.Plugin.JsonLocalization;
 using MvvmCross.Plugin.Messenger;
-using LanreRo.Core.ViewModels;
 using teltaRo.Core.Core.ExceptionHandling;
 using teltaRo.Core.Localization;
 using teltaRo.Core.CommonBusiness.Contract;

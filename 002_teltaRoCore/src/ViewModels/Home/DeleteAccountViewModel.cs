@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using LanreRo.Core.ViewModels.Login;
+using teltaRo.Core.ViewModels.Login;
 using Realms;
 using MvvmCross.Commands;
 using XFMap = Xamarin.Essentials.Map;

@@ -175,7 +175,7 @@ namespace teltaRo.Core.ViewModels.Home
                     "",
                     "OK");
 
-                await NavigationService.Navigate<LanreRo.Core.ViewModels.Login.LoginViewModel>();
+                await NavigationService.Navigate<teltaRo.Core.ViewModels.Login.LoginViewModel>();
             }
             else
             {

@@ -12,7 +12,7 @@ using teltaRo.Core.ViewModels.Common;
 using teltaRo.Core.Core.ExceptionHandling;
 using teltaRo.Core.Messages;
 using teltaRo.Core.Security.Contract.Dto;
-using LanreRo.Core.ViewModels.Login;
+using teltaRo.Core.ViewModels.Login;
 using teltaRo.Core.ViewModels.PCR;
 using teltaRo.Core.ViewModels.PatientsAndVisitors;
 

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using teltaRo.Core.Localization;
-using LanreRo.Core.ViewModels.Login;
+using teltaRo.Core.ViewModels.Login;
 using teltaRo.Core.Core.ExceptionHandling;
 using teltaRo.Core.ViewModels.Common;
 using MvvmCross.Commands;

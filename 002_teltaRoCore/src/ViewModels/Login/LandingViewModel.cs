@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
-using LanreRo.Core.ViewModels.Login;
 using teltaRo.Core.ViewModels.Common;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Input;
-using LanreRo.Core.ViewModels.Login;
 using teltaRo.Core.Common.Core.CommonBusiness;
 using teltaRo.Core.Messages;
 using teltaRo.Core.Security.Contract.Dto;

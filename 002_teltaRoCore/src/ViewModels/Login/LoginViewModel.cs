@@ -12,9 +12,8 @@ using teltaRo.Core.Messages;
 using teltaRo.Core.Security.Contract.Dto;
 using teltaRo.Core.ViewModels.Common;
 using teltaRo.Core.ViewModels.Home;
-using teltaRo.Core.ViewModels.Login;
 
-namespace LanreRo.Core.ViewModels.Login
+namespace teltaRo.Core.ViewModels.Login
 {
     public class LoginViewModel : BaseViewModel
     {
