@@ -181,13 +181,11 @@ namespace teltaRo.Core.ViewModels
         {
             if (this.SelectedAppLanguage.Id == 1)
             {
-                var lang = CoreHelper.GetAppLanguages().Where(x => x.Id == 2).FirstOrDefault();
-                this.SelectedAppLanguage = lang;
+                this.SelectedAppLanguage = CoreHelper.GetAppLanguages().Where(x => x.Id == 2).FirstOrDefault();
             }
             else
             {
-                var lang = CoreHelper.GetAppLanguages().Where(x => x.Id == 1).FirstOrDefault();
-                this.SelectedAppLanguage = lang;
+                this.SelectedAppLanguage = CoreHelper.GetAppLanguages().Where(x => x.Id == 1).FirstOrDefault();
             }
 
             this.Builder.LoadResources(this.SelectedAppLanguage.LangCode);

@@ -95,8 +95,7 @@ namespace teltaRo.Core.ViewModels.Common
         {
             get
             {
-                IMvxTextProviderBuilder builder = CurrentResolver.Resolve<IMvxTextProviderBuilder>();
-                return builder;
+                return CurrentResolver.Resolve<IMvxTextProviderBuilder>();
             }
         }
         public IMvxLanguageBinder TextSource => new MvxLanguageBinder(Constants.Instance.GeneralNamespace, Constants.Instance.ResourceFileName);
@@ -745,8 +744,7 @@ namespace teltaRo.Core.ViewModels.Common
         {
             try
             {
-                List<ContentDto> model = KeyDataService.Find<List<ContentDto>>("Banners");
-                return model;
+                return KeyDataService.Find<List<ContentDto>>("Banners");
             }
             catch (KeyNotFoundException)
             {

@@ -105,9 +105,7 @@ namespace teltaRo.Core.ViewModels.Common
                     pdfFile.Seek(0, SeekOrigin.Begin);
                 }
 
-                var fStream = new FileStream(localPath, FileMode.Open);
-
-                PdfStream = fStream;
+                PdfStream = new FileStream(localPath, FileMode.Open);
 
             }
             catch (Exception e)

@@ -131,8 +131,7 @@ namespace teltaRo.Core.ViewModels.Home
 
             if (string.IsNullOrEmpty(SearchString)) return;
 
-            var filteredDoctors = SelectedPhysicians.Where(x => x.PhysicianName.ToLower().Contains(SearchString.ToLower())).ToList();
-            SelectedPhysicians = filteredDoctors;
+            SelectedPhysicians = SelectedPhysicians.Where(x => x.PhysicianName.ToLower().Contains(SearchString.ToLower())).ToList();
         }
 
         private MvxCommand<PhysicianDto> _doctorProfile;

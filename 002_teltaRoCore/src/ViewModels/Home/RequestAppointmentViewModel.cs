@@ -474,8 +474,7 @@ namespace teltaRo.Core.ViewModels.Home
         }
         public void DoSubmitCommand()
         {
-            var model = Appointment;
-            if (Validate(model))
+            if (Validate(Appointment))
             {
                 DoSubmit();
             }

@@ -37,11 +37,9 @@ namespace teltaRo.Core.ViewModels.Home
 
             if (parameters.TryGetValue("apptno", out var appointmentNo))
             {
-                string appoinmentNumber = (string)appointmentNo;
-
                 Appointment = new AppointmentDto
                 {
-                    AppointmentNo = appoinmentNumber
+                    AppointmentNo = (string)appointmentNo
                 };
             }
         }

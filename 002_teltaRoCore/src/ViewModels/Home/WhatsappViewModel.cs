@@ -71,8 +71,7 @@ namespace teltaRo.Core.ViewModels.Home
 
                 if (contents != null)
                 {
-                    List<string> images = contents.Where(x => x.Type == ContentType.Image).Select(x => IsArabic ? x.ContentAr : x.ContentEn).ToList();
-                    Images = images;
+                    Images = contents.Where(x => x.Type == ContentType.Image).Select(x => IsArabic ? x.ContentAr : x.ContentEn).ToList();
                 }
             }
             catch (Exception ex)
