@@ -14,17 +14,17 @@ namespace teltaRo.Core.ViewModels.Home
 {
     public class FindDoctorContainerViewModel : BaseViewModel<Dictionary<string, object>, object>
     {
-        FindDoctorViewModel _currentRequestAppointmentVM;
+        FindDoctorViewModel _currentFindDoctorVM;
 
         public bool ShouldNavigateToMainView { get; set; }
 
         public FindDoctorViewModel CurrentFindDoctorVM
         {
-            get => _currentRequestAppointmentVM;
+            get => _currentFindDoctorVM;
 
             set
             {
-                _currentRequestAppointmentVM = value;
+                _currentFindDoctorVM = value;
                 RaisePropertyChanged(() => CurrentFindDoctorVM);
             }
         }
@@ -37,14 +37,14 @@ namespace teltaRo.Core.ViewModels.Home
         {
             var loader = teltaRo.Core.Common.Core.Resolver.CurrentResolver.Resolve<IMvxViewModelLoader>();
 
-            var requestAppointmentNavPar = new Dictionary<string, object>();
-            requestAppointmentNavPar.Add("id", DepartmentId);
+            var findDoctorNavPar = new Dictionary<string, object>();
+            findDoctorNavPar.Add("id", DepartmentId);
 
-            FindDoctorViewModel requestAppointment = (FindDoctorViewModel)loader.LoadViewModel(new MvxViewModelRequest(typeof(FindDoctorViewModel)), requestAppointmentNavPar, null, null);
+            FindDoctorViewModel findDoctor = (FindDoctorViewModel)loader.LoadViewModel(new MvxViewModelRequest(typeof(FindDoctorViewModel)), findDoctorNavPar, null, null);
 
-            CurrentFindDoctorVM = requestAppointment;
+            CurrentFindDoctorVM = findDoctor;
 
-            return requestAppointment;
+            return findDoctor;
         }
 
         public FindDoctorContainerViewModel()

@@ -16,7 +16,7 @@ namespace teltaRo.Core.ViewModels.Home
     {
         string _searchString;
         List<PhysicianDto> _physicians = new List<PhysicianDto>();
-        List<PhysicianDto> _selectedPhysicians;
+        List<PhysicianDto> _allPhysicians;
         MvxCommand<PhysicianDto> _doctorProfile;
         MvxCommand _loadCommand;
         public PhysiciansViewModel()
@@ -27,10 +27,10 @@ namespace teltaRo.Core.ViewModels.Home
         public string SearchString
         {
             get { return _searchString; }
-            set { _searchString = value; RaisePropertyChanged(() => SearchString); FilterLeads(); }
+            set { _searchString = value; RaisePropertyChanged(() => SearchString); FilterPhysicians(); }
         }
 
-        void FilterLeads()
+        void FilterPhysicians()
         {
             if (AllPhysicians == null || AllPhysicians.Count == 0)
                 Physicians = AllPhysicians;
@@ -42,8 +42,8 @@ namespace teltaRo.Core.ViewModels.Home
 
         public List<PhysicianDto> AllPhysicians
         {
-            get => _selectedPhysicians;
-            set { _selectedPhysicians = value; RaisePropertyChanged(() => AllPhysicians); }
+            get => _allPhysicians;
+            set { _allPhysicians = value; RaisePropertyChanged(() => AllPhysicians); }
         }
 
         public List<PhysicianDto> Physicians
