@@ -14,9 +14,9 @@ namespace teltaRo.Core.ViewModels.Home
         {
             if (parameters != null)
             {
-                if (parameters.TryGetValue("Appointment", out var Appointment))
+                if (parameters.TryGetValue("Appointment", out var appointment))
                 {
-                    this.Appointment = (AppointmentDto)Appointment;
+                    this.Appointment = (AppointmentDto)appointment;
                 }
             }
         }

@@ -101,9 +101,9 @@ namespace teltaRo.Core.ViewModels.Home
             }
         }
 
-        private void DoArticleCommand(ArticleDto e)
+        private void DoArticleCommand(ArticleDto article)
         {
-            Browser.OpenAsync(e.Link);
+            Browser.OpenAsync(article.Link);
         }
     }
 }

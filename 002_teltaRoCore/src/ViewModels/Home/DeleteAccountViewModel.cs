@@ -94,9 +94,9 @@ namespace teltaRo.Core.ViewModels.Home
         private async Task ClearLocalSession()
         {
             string fcmToken = FcmToken;
-            string l = Session.Get<string>(BaseViewModel.AppLanguageKey);
+            string appLanguage = Session.Get<string>(BaseViewModel.AppLanguageKey);
             Session.Clear();
-            Session.Add(BaseViewModel.AppLanguageKey, l);
+            Session.Add(BaseViewModel.AppLanguageKey, appLanguage);
 
             try
             {
@@ -108,7 +108,7 @@ namespace teltaRo.Core.ViewModels.Home
                 {
                     realm.RemoveAll();
                 });
-                KeyDataService.Save<string>(BaseViewModel.AppLanguageKey, l);
+                KeyDataService.Save<string>(BaseViewModel.AppLanguageKey, appLanguage);
             }
             catch (Exception ex)
             {

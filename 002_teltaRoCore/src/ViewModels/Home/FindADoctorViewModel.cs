@@ -18,9 +18,9 @@ namespace teltaRo.Core.ViewModels.Home
         }
         protected override void PrepareImpl(Dictionary<string, object> parameters)
         {
-            if (parameters != null && parameters.TryGetValue("id", out object _departmentId))
+            if (parameters != null && parameters.TryGetValue("id", out object departmentId))
             {
-                DepartmentId = (int)_departmentId;
+                DepartmentId = (int)departmentId;
             }
         }
 

@@ -37,9 +37,9 @@ namespace teltaRo.Core.ViewModels.Home
 
         protected override void PrepareImpl(Dictionary<string, object> parameters)
         {
-            if (parameters != null && parameters.TryGetValue("url", out var _url))
+            if (parameters != null && parameters.TryGetValue("url", out var url))
             {
-                ImageUrl = (string) _url;
+                ImageUrl = (string) url;
             }
         }
 

@@ -513,9 +513,9 @@ namespace teltaRo.Core.ViewModels.Home
                     }
                 }
             }
-            catch (Exception ex1)
+            catch (Exception ex)
             {
-                ExceptionHandler.HandleException(ex1, "msgConnectionError");
+                ExceptionHandler.HandleException(ex, "msgConnectionError");
             }
             finally
             {
