@@ -139,7 +139,7 @@ namespace teltaRo.Core.ViewModels.Login
             try
             {
                 var result = await RefitClient.SignUp(User);
-                if (result.Status == 0)
+                if (result.Status == ResultStatus.OK)
                 {
                     Session.Add(CurrentUserKey, result.User);
                     KeyDataService.Save("CurrentUser", result.User);

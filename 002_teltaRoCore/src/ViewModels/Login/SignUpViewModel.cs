@@ -353,7 +353,7 @@ namespace teltaRo.Core.ViewModels.Login
                     CivilId = User.CivilId
                 };
                 var result = await RefitClient.CheckUserValidity(login);
-                if (result.Status == 0)
+                if (result.Status == ResultStatus.OK)
                 {
                     if (result.IsValid)
                     {
