@@ -49,13 +49,10 @@ namespace teltaRo.Core.ViewModels.AboutUs
         {
             if (selectedHeading.NameEn == "Introduction")
             {
-                var headingA = NewHeadings[0];
-                var headingB = NewHeadings[1];
-
                 var param = new Dictionary<string, object>
                 {
-                    { "Heading1", headingA },
-                    { "Heading2", headingB }
+                    { "Heading1", NewHeadings[0] },
+                    { "Heading2", NewHeadings[1] }
                 };
 
                 NavigationService.Navigate<AboutUsIntroductionViewModel, Dictionary<string, object>>(param);

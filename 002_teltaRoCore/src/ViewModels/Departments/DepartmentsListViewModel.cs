@@ -103,8 +103,7 @@ namespace teltaRo.Core.ViewModels.Departments
 
         public void FilterDepartments()
         {
-            var filteredList = FilterBySearchQuery(AllDepartments, SearchString);
-            Departments = filteredList;
+            Departments = FilterBySearchQuery(AllDepartments, SearchString);
         }
 
         private List<DepartmentDto> FilterBySearchQuery(List<DepartmentDto> departments, string query)

@@ -26,9 +26,7 @@ namespace teltaRo.Core.ViewModels.PCR
                     Url = (String)urlObj;
                 if (parameters.TryGetValue("code", out var codeObj))
                 {
-                    var code = (String)codeObj;
-
-                    PcrTest = new PcrTestDto { Code = code };
+                    PcrTest = new PcrTestDto { Code = (String)codeObj };
                 }
             }
         }
