@@ -30,54 +30,54 @@ namespace teltaRo.Core.ViewModels.HelpCenter
                     Images.RemoveRange(6, 2);
 
 
-                    var listDetails = CurrentHeading.Contents.Where(x => x.Type == ContentType.Heading).ToList();
+                    var headings = CurrentHeading.Contents.Where(x => x.Type == ContentType.Heading).ToList();
 
                     var text = CurrentHeading.Contents.Where(x => x.Type == ContentType.Text).ToList();
                     Heading = IsArabic ? CurrentHeading.NameAr : CurrentHeading.NameEn;
                     Service = IsArabic ? text[0].ContentAr : text[0].ContentEn;
                     text.RemoveAt(0);
 
-                    var list1 = new List<ContentDto>();
-                    var list2 = new List<ContentDto>();
+                    var services1Details = new List<ContentDto>();
+                    var services2Texts = new List<ContentDto>();
                     for (int i = 0; i < text.Count; i++)
                     {
                         if (i < 2)
-                            list1.Add(text[i]);
+                            services1Details.Add(text[i]);
                         else
-                            list2.Add(text[i]);
+                            services2Texts.Add(text[i]);
 
                     }
-                    for (int i = 0; i < list1.Count; i++)
+                    for (int i = 0; i < services1Details.Count; i++)
                     {
                         Services1.Add(new OtherServiceDto
                         {
-                            Header = IsArabic ? listDetails[i].ContentAr : listDetails[i].ContentEn,
-                            Details = IsArabic ? list1[i].ContentAr : list1[i].ContentEn
+                            Header = IsArabic ? headings[i].ContentAr : headings[i].ContentEn,
+                            Details = IsArabic ? services1Details[i].ContentAr : services1Details[i].ContentEn
 
                         });
                     }
-                    var list3 = new List<ContentDto>();
-                    var list4 = new List<ContentDto>();
-                    for (int i = 0; i < list2.Count; i++)
+                    var services2Headers = new List<ContentDto>();
+                    var services2Details = new List<ContentDto>();
+                    for (int i = 0; i < services2Texts.Count; i++)
                     {
                         if (i % 2 == 0)
                         {
-                            list3.Add(list2[i]);
+                            services2Headers.Add(services2Texts[i]);
                         }
                         else
                         {
-                            list4.Add(list2[i]);
+                            services2Details.Add(services2Texts[i]);
                         }
                     }
 
-                    for (int i = 0; i < list2.Count; i++)
+                    for (int i = 0; i < services2Texts.Count; i++)
                     {
-                        if (i <= list3.Count - 1)
+                        if (i <= services2Headers.Count - 1)
                         {
                             Services2.Add(new OtherServiceDto
                             {
-                                Header = IsArabic ? list3[i].ContentAr : list3[i].ContentEn,
-                                Details = IsArabic ? list4[i].ContentAr : list4[i].ContentEn
+                                Header = IsArabic ? services2Headers[i].ContentAr : services2Headers[i].ContentEn,
+                                Details = IsArabic ? services2Details[i].ContentAr : services2Details[i].ContentEn
 
                             });
                         }
