@@ -40,9 +40,9 @@ namespace teltaRo.Core.ViewModels.Login
         {
             if (parameters != null)
             {
-                if (parameters.TryGetValue("User", out var User))
+                if (parameters.TryGetValue("User", out var user))
                 {
-                    this.User = (UserDto)User;
+                    this.User = (UserDto)user;
                 }
             }
         }

@@ -71,9 +71,9 @@ namespace teltaRo.Core.ViewModels.Media
             }
         }
 
-        private void DoNewsCommand(NewsDto e)
+        private void DoNewsCommand(NewsDto news)
         {
-            Session.Add("selectedNews", e);
+            Session.Add("selectedNews", news);
             NavigationService.Navigate<NewsDetailsViewModel>();
         }
     }

@@ -41,9 +41,9 @@ namespace teltaRo.Core.ViewModels.Media
             }
         }
 
-        private void DoEventDetails(PictureGalleryDto e)
+        private void DoEventDetails(PictureGalleryDto gallery)
         {
-            Session.Add(ImagesListKey, e.ImageUrlList);
+            Session.Add(ImagesListKey, gallery.ImageUrlList);
             NavigationService.Navigate<EventDetailsViewModel>();
         }
 
@@ -87,9 +87,9 @@ namespace teltaRo.Core.ViewModels.Media
             }
         }
 
-        private void DoPictureCommand(PictureGalleryDto e)
+        private void DoPictureCommand(PictureGalleryDto gallery)
         {
-            Session.Add(ImagesListKey, e.ImageUrlList);
+            Session.Add(ImagesListKey, gallery.ImageUrlList);
             NavigationService.Navigate<EventDetailsViewModel>();
         }
     }

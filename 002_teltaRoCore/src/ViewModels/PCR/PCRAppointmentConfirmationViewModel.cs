@@ -20,10 +20,10 @@ namespace teltaRo.Core.ViewModels.PCR
         {
             if (parameters != null)
             {
-                object pCRTest;
-                if (parameters.TryGetValue("PCRTest", out pCRTest))
+                object pcrTest;
+                if (parameters.TryGetValue("PCRTest", out pcrTest))
                 {
-                    this.PcrTest = (PcrTestDto)pCRTest;
+                    this.PcrTest = (PcrTestDto)pcrTest;
                 }
             }
         }

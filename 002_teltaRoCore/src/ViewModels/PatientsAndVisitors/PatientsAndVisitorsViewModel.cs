@@ -21,9 +21,9 @@ namespace teltaRo.Core.ViewModels.PatientsAndVisitors
 
         protected override void PrepareImpl(Dictionary<string, object> parameters)
         {
-            if (parameters != null && parameters.TryGetValue("parent", out var p))
+            if (parameters != null && parameters.TryGetValue("parent", out var parent))
             {
-                Parent = (string)p;
+                Parent = (string)parent;
             }
         }
 
