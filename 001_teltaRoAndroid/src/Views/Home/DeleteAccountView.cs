@@ -33,7 +33,7 @@ namespace teltaRo.Android.Views.Home
             {
                 Window.SetStatusBarColor(global::Android.Graphics.Color.Transparent);
                 StatusBarVisibility statusBarVisibility = (StatusBarVisibility)SystemUiFlags.LightStatusBar;
-                Window.DecorView.SystemUiVisibility = (StatusBarVisibility)statusBarVisibility;
+                Window.DecorView.SystemUiVisibility = statusBarVisibility;
             }
             GetReferences();
             CreateUi();

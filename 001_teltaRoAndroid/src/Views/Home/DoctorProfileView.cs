@@ -102,7 +102,7 @@ namespace teltaRo.Android.Views.Home
         public static TextView CreateSeperator(Context context, bool horizontal = true, int width = 2)
         {
             TextView view = new TextView(context);
-            view.LayoutParameters = horizontal ? (ViewGroup.LayoutParams)new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, width) : (ViewGroup.LayoutParams)new LinearLayout.LayoutParams(Helper.dpToPx(width), LinearLayout.LayoutParams.MatchParent, 1);
+            view.LayoutParameters = horizontal ? new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, width) : new LinearLayout.LayoutParams(Helper.dpToPx(width), LinearLayout.LayoutParams.MatchParent, 1);
             view.SetBackgroundColor(global::Android.Graphics.Color.ParseColor("#00aaad"));
             return view;
         }

@@ -118,7 +118,7 @@ namespace teltaRo.Android.Views.Home
             {
                 Window.SetStatusBarColor(Color.Transparent);
                 StatusBarVisibility flags = (StatusBarVisibility)SystemUiFlags.LightStatusBar;
-                Window.DecorView.SystemUiVisibility = (StatusBarVisibility)flags;
+                Window.DecorView.SystemUiVisibility = flags;
             }
 
 
