@@ -45,8 +45,7 @@ namespace teltaRo.Android.Views.Home
             _lblDoctorSpecialization.Text = appointment.PreferredDoctor.PhysicianTitleEn;
 
 
-            var appName = appointment.AppointmentDate.ToString("MMMM dd")+" "+ViewModel.TextSource.GetText("msgAt")+" "+appointment.AppointmentTime;
-            _lblTime.Text = appName;
+            _lblTime.Text = appointment.AppointmentDate.ToString("MMMM dd")+" "+ViewModel.TextSource.GetText("msgAt")+" "+appointment.AppointmentTime;
             
             ImageService.Instance.LoadUrl(appointment.PreferredDoctor.ImageUrl).LoadingPlaceholder("ic_person_circle", FFImageLoading.Work.ImageSource.CompiledResource).ErrorPlaceholder("ic_person_circle", FFImageLoading.Work.ImageSource.CompiledResource).Transform(new CircleTransformation()).DownSample().Retry(3, 300).Into(_ivDoctor);
             _btnDone.Text = ViewModel.TextSource.GetText("msgDone");

@@ -117,9 +117,8 @@ namespace teltaRo.Android.Views.Home
             _imgPhone = FindViewById<ImageView>(Resource.Id.imgPhone);
             _imgEmail = FindViewById<ImageView>(Resource.Id.imgEmail);
             _imgWorkingHours = FindViewById<ImageView>(Resource.Id.imgWorkingHours);
-            IOnMapReadyCallback mapReadyCallback = this;
             var mapFrag = FragmentManager.FindFragmentById<global::Android.Gms.Maps.MapFragment>(Resource.Id.map);
-            mapFrag.GetMapAsync(mapReadyCallback);
+            mapFrag.GetMapAsync(this);
 
             _btnTabAddress = FindViewById<ImageButton>(Resource.Id.btnTabAddress);
             _btnTabFeedback = FindViewById<ImageButton>(Resource.Id.btnTabFeedback);

@@ -29,8 +29,7 @@ namespace teltaRo.Android.Views.Home
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
             IMvxAndroidBindingContext bindingContext = new MvxAndroidBindingContext(parent.Context, BindingContext.LayoutInflaterHolder);
-            PhysicianViewHolder vh = new PhysicianViewHolder(InflateViewForHolder(parent, viewType, bindingContext), bindingContext, _vm, _activity);
-            return vh;
+            return new PhysicianViewHolder(InflateViewForHolder(parent, viewType, bindingContext), bindingContext, _vm, _activity);
         }
 
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)

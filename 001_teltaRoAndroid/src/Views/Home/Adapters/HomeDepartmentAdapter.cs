@@ -34,8 +34,7 @@ namespace teltaRo.Android.Views.Home.Adapters
         {
             base.OnBindViewHolder(holder, position);
 
-            var bindingHolder = holder as HomeDepartmentItemHolder;
-            (bindingHolder).Configure();
+            (holder as HomeDepartmentItemHolder).Configure();
         }
 
         protected override View InflateViewForHolder(ViewGroup parent, int viewType, IMvxAndroidBindingContext bindingContext)
