@@ -266,8 +266,8 @@ namespace teltaRo.Android.Views.Home
         {
             if (requestCode == 143)
             {
-                var permission1 = CheckCallingOrSelfPermission(global::Android.Manifest.Permission.CallPhone);
-                if (permission1 == global::Android.Content.PM.Permission.Granted)
+                var permission = CheckCallingOrSelfPermission(global::Android.Manifest.Permission.CallPhone);
+                if (permission == global::Android.Content.PM.Permission.Granted)
                 {
                     StartActivity(phoneIntent);
                 }
@@ -275,7 +275,7 @@ namespace teltaRo.Android.Views.Home
                 {
                     Toast.MakeText(this, "Permission is required in order to make a phone call. Please give permissions from settings", ToastLength.Short).Show();
                 }
-                else if (permission1 != global::Android.Content.PM.Permission.Granted)
+                else if (permission != global::Android.Content.PM.Permission.Granted)
                 {
                     ActivityCompat.RequestPermissions(this, new string[] { global::Android.Manifest.Permission.CallPhone }, 143);
 

@@ -316,10 +316,10 @@ namespace teltaRo.Android.Views.Home
             _mapSolvizo.MapType = GoogleMap.MapTypeNormal;
             _mapSolvizo.UiSettings.ZoomControlsEnabled = true;
             _mapSolvizo.UiSettings.CompassEnabled = true;
-            MarkerOptions markerOpt1 = new MarkerOptions();
-            markerOpt1.SetPosition(latlng);
-            markerOpt1.SetTitle(BaseViewModel.IsArabic ? "المستشفى المركزي" : "Central Hospital");
-            _mapSolvizo.AddMarker(markerOpt1);
+            MarkerOptions markerOptions = new MarkerOptions();
+            markerOptions.SetPosition(latlng);
+            markerOptions.SetTitle(BaseViewModel.IsArabic ? "المستشفى المركزي" : "Central Hospital");
+            _mapSolvizo.AddMarker(markerOptions);
             var update = global::Android.Gms.Maps.CameraUpdateFactory.NewLatLngZoom(latlng, 15);
             _mapSolvizo.MoveCamera(update);
         }

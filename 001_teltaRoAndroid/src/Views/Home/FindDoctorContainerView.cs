@@ -122,17 +122,17 @@ namespace teltaRo.Android.Views.Home
             {
 
 
-                string type = "";
+                string objectId = "";
                 if (intent.Extras.Get("shouldNavigateBackToMainView") != null)
                 {
                     ViewModel.ShouldNavigateToMainView = (bool)intent.Extras.Get("shouldNavigateBackToMainView");
                 }
                 if (intent.Extras.Get("ObjectId") != null)
                 {
-                    type = intent.Extras.Get("ObjectId").ToString();
+                    objectId = intent.Extras.Get("ObjectId").ToString();
                 }
                 
-                if (string.IsNullOrEmpty(type))
+                if (string.IsNullOrEmpty(objectId))
                 {
                     return;
                 }

@@ -232,9 +232,9 @@ namespace teltaRo.Android.Views.Home
 
         public void OnSuccess(Java.Lang.Object result)
         {
-            string json = result.Class.GetMethod("getToken").Invoke(result).ToString();
+            string token = result.Class.GetMethod("getToken").Invoke(result).ToString();
 
-            if (string.IsNullOrEmpty(json))
+            if (string.IsNullOrEmpty(token))
                 return;
             ViewModel.UpdateFcmTokenCommand.Execute();
         }

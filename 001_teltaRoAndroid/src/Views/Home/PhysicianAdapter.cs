@@ -37,9 +37,9 @@ namespace teltaRo.Android.Views.Home
             base.OnBindViewHolder(holder, position);
             var vh = holder as PhysicianViewHolder;
 
-            PhysicianDto items = (PhysicianDto)GetItem(position);
-            vh.DataContext = items;
-            vh.ConfigureViewHolder(items);
+            PhysicianDto item = (PhysicianDto)GetItem(position);
+            vh.DataContext = item;
+            vh.ConfigureViewHolder(item);
 
         }
     }

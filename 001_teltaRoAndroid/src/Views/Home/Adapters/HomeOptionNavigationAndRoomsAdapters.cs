@@ -79,10 +79,10 @@ namespace teltaRo.Android.Views.Home.Adapters
         public override void OnBindViewHolder(AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder holder, int position)
         {
             base.OnBindViewHolder(holder, position);
-            var item = holder as HomeOptionViewHolder;
+            var viewHolder = holder as HomeOptionViewHolder;
             var opt = (teltaRo.Core.Home.Contract.Dto.HomeOptionDto)GetItem(position);
-            item.DataContext = opt;
-            item.ConfigureViewHolder(opt);
+            viewHolder.DataContext = opt;
+            viewHolder.ConfigureViewHolder(opt);
         }
     }
 
@@ -192,10 +192,10 @@ namespace teltaRo.Android.Views.Home.Adapters
         public override void OnBindViewHolder(AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder holder, int position)
         {
             base.OnBindViewHolder(holder, position);
-            var item = holder as RoomsAndSuitesViewHolder;
-            var opt = (HeadingDto)GetItem(position);
-            item.DataContext = opt;
-            item.ConfigureViewHolder(opt);
+            var viewHolder = holder as RoomsAndSuitesViewHolder;
+            var heading = (HeadingDto)GetItem(position);
+            viewHolder.DataContext = heading;
+            viewHolder.ConfigureViewHolder(heading);
         }
 
     }

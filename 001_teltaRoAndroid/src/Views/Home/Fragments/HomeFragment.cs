@@ -148,8 +148,8 @@ namespace teltaRo.Android.Views.Home.Fragments
             _customCarouselView.SetViewListener(new HomeCarouselViewListener(_customCarouselView, ViewModel));
 
             _rvHomeOptions.HasFixedSize = true;
-            LinearLayoutManager layoutManager1 = new LinearLayoutManager(Activity, LinearLayoutManager.Horizontal, false);
-            _rvHomeOptions.SetLayoutManager(layoutManager1);
+            LinearLayoutManager layoutManager = new LinearLayoutManager(Activity, LinearLayoutManager.Horizontal, false);
+            _rvHomeOptions.SetLayoutManager(layoutManager);
             _rvHomeOptions.Adapter = new HomeoptionAdapter((IMvxAndroidBindingContext)BindingContext, ViewModel);
 
 

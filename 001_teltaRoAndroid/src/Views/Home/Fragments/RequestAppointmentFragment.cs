@@ -35,7 +35,7 @@ namespace teltaRo.Android.Views.Home.Fragments
         TextView txtappointmentdetails,txtpatientdetails;
 
         DatePickerDialog _datePickerDialog;
-        DatePickerDialog _datePickerDialog1;
+        DatePickerDialog _dobDatePickerDialog;
 
         public DatePicker dp;
 
@@ -130,7 +130,7 @@ namespace teltaRo.Android.Views.Home.Fragments
             };
 
 
-            _datePickerDialog1 = new DatePickerDialog(Activity, (sender, args) =>
+            _dobDatePickerDialog = new DatePickerDialog(Activity, (sender, args) =>
             {
                 var textDate = args.Date.ToString("dd/MM/yyyy");
 
@@ -150,7 +150,7 @@ namespace teltaRo.Android.Views.Home.Fragments
 
             edtxtDob.Click += (sender, args) =>
             {
-                _datePickerDialog1.Show();
+                _dobDatePickerDialog.Show();
             };
 
 
