@@ -49,7 +49,7 @@ namespace teltaRo.Android.Views.Home
             SetContentView(Resource.Layout.FragmentChatHistoryContainerView);
             GetRefs();
             InitializeFragment();
-            DisplayChatFragment();
+            DisplayFindDoctorFragment();
 
         }
         private void GetRefs()
@@ -95,7 +95,7 @@ namespace teltaRo.Android.Views.Home
             }
 
         }
-        private void DisplayChatFragment()
+        private void DisplayFindDoctorFragment()
         {
             FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
             transaction.Replace(Resource.Id.fragmentContainer, _findDoctorFragment);
@@ -142,7 +142,7 @@ namespace teltaRo.Android.Views.Home
                     if (existingInstance)
                     {
                         InitializeFragment();
-                        DisplayChatFragment();
+                        DisplayFindDoctorFragment();
                     }
 
                 }

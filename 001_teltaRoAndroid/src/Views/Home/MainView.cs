@@ -287,7 +287,7 @@ namespace teltaRo.Android.Views.Home
                         var correctAccess = await ViewModel.RequestAccount();
                         if (correctAccess)
                         {
-                            DisplayDirectionFragment();
+                            DisplayAccountFragment();
                         }
                         else
                         {
@@ -391,7 +391,7 @@ namespace teltaRo.Android.Views.Home
             transaction.Commit();
         }
 
-        private void DisplayDirectionFragment()
+        private void DisplayAccountFragment()
         {
             _toolbarTitle.Text = BaseViewModel.IsArabic ? "الحساب" : "Account";
             _bottomNavigationView.Menu.FindItem(Resource.Id.navigationMyAccount).SetChecked(true);

@@ -35,7 +35,7 @@ namespace teltaRo.Android.Views.Home
             GetRefs();
 
             InitializeFragment();
-            DisplayChatFragment();
+            DisplayRequestAppointmentFragment();
         }
 
         private void GetRefs()
@@ -86,7 +86,7 @@ namespace teltaRo.Android.Views.Home
             }
         }
 
-        private void DisplayChatFragment()
+        private void DisplayRequestAppointmentFragment()
         {
             AndroidX.Fragment.App.FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
             transaction.Replace(Resource.Id.fragmentContainer, _requestAppointmentFragment);
@@ -134,7 +134,7 @@ namespace teltaRo.Android.Views.Home
                     if (existingInstance)
                     {
                         InitializeFragment();
-                        DisplayChatFragment();
+                        DisplayRequestAppointmentFragment();
                     }
                         
         
