@@ -104,7 +104,7 @@ namespace teltaRo.Android.Views.AboutUs
                 LinearLayoutManager manager = new LinearLayoutManager(this, LinearLayoutManager.Vertical, false);
                 _rvContents.SetLayoutManager(manager);
                 _rvContents.SetItemAnimator(new DefaultItemAnimator());
-                _rvContents.Adapter = new AboutUsCSRAdapter((IMvxAndroidBindingContext)this.BindingContext, this.ViewModel, this);
+                _rvContents.Adapter = new AboutUsCSRAdapter(this.BindingContext, this.ViewModel, this);
 
             }
         }

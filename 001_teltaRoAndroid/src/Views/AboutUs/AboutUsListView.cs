@@ -35,7 +35,7 @@ namespace teltaRo.Android.Views.AboutUs
 
         void CreateUi()
         {
-            _lstHeadings.Adapter = new CustomListAdapter(this, (IMvxAndroidBindingContext)BindingContext);
+            _lstHeadings.Adapter = new CustomListAdapter(this, BindingContext);
         }
 
         protected override void ViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -59,7 +59,7 @@ namespace teltaRo.Android.Views.Achievements
 
             _toolbarTitle.Text = !BaseViewModel.IsArabic ? "Achievements" : "الإنجازات";
 
-            _lstAchievement.Adapter = new CustomListAdapter(this, (IMvxAndroidBindingContext)BindingContext);
+            _lstAchievement.Adapter = new CustomListAdapter(this, BindingContext);
         }
 
         void GetReferences()

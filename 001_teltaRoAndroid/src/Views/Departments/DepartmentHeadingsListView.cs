@@ -29,7 +29,7 @@ namespace teltaRo.Android.Views.Departments
 
         void CreateUi()
         {
-            _lstHeadings.Adapter = new CustomListAdapter(this, (IMvxAndroidBindingContext)BindingContext);
+            _lstHeadings.Adapter = new CustomListAdapter(this, BindingContext);
 
             if (ViewModel.DeptBanners?.Count > 0)
             {

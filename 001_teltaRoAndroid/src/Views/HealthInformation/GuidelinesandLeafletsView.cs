@@ -34,7 +34,7 @@ namespace teltaRo.Android.Views.HealthInformation
 
         void CreateUi()
         {
-            _rvGuidelines.Adapter = new PatientEducationAdapter((IMvxAndroidBindingContext)BindingContext, ViewModel, this);
+            _rvGuidelines.Adapter = new PatientEducationAdapter(BindingContext, ViewModel, this);
         }
 
         void GetReferences()

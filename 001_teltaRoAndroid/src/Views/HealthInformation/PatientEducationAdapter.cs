@@ -39,7 +39,7 @@ namespace teltaRo.Android.Views.HealthInformation
 
             viewholder._llHeader.Click += (sender, e) =>
             {
-                var heading = _vm.GuidelinesHeadings[viewholder.AdapterPosition] as GuidelinesHeadingDto;
+                var heading = _vm.GuidelinesHeadings[viewholder.AdapterPosition];
                 heading.IsExpanded = !heading.IsExpanded;
                 viewholder._llDetails.Visibility = heading.IsExpanded? ViewStates.Visible:ViewStates.Gone;
                 viewholder.IvTransDropdown.SetBackgroundResource(heading.IsExpanded?Resource.Drawable.drop_up:Resource.Drawable.drop_down);

@@ -96,7 +96,7 @@ namespace teltaRo.Android.Views.HelpCenter
                 _rvHeadings.SetItemAnimator(new DefaultItemAnimator());
 
                 // Object.
-                _rvHeadings.Adapter = new ArrivalWardAdapter((IMvxAndroidBindingContext)BindingContext, ViewModel, this);
+                _rvHeadings.Adapter = new ArrivalWardAdapter(BindingContext, ViewModel, this);
 
             }
         }

@@ -76,7 +76,7 @@ namespace teltaRo.Android.Views.HelpCenter
             SupportActionBar.SetDisplayHomeAsUpEnabled(true);
             SupportActionBar.SetDisplayShowHomeEnabled(true);
             _toolbarTitle.Text = ViewModel.TextSource.GetText("msgHelpCenter");
-            _lstHelpCenter.Adapter = new HelpCenterListAdapter(this, (IMvxAndroidBindingContext)BindingContext);
+            _lstHelpCenter.Adapter = new HelpCenterListAdapter(this, BindingContext);
         }
 
         private void GetReferences()

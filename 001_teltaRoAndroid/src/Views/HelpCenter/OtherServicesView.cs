@@ -169,7 +169,7 @@ namespace teltaRo.Android.Views.HelpCenter
             var GuidelinesViewHolder = holder as Service1ViewHolder;
             var item = GetItem(position) as OtherServiceDto;
             GuidelinesViewHolder.DataContext = item;
-            (GuidelinesViewHolder as Service1ViewHolder).ConfigureViewHolder(item);
+            GuidelinesViewHolder.ConfigureViewHolder(item);
         }
     }
     public class Service1ViewHolder : MvxRecyclerViewHolder
@@ -219,7 +219,7 @@ namespace teltaRo.Android.Views.HelpCenter
             var GuidelinesViewHolder = holder as Service2ViewHolder;
             var item = GetItem(position) as OtherServiceDto;
             GuidelinesViewHolder.DataContext = item;
-            (GuidelinesViewHolder as Service2ViewHolder).ConfigureViewHolder(item);
+            GuidelinesViewHolder.ConfigureViewHolder(item);
         }
     }
     public class Service2ViewHolder : MvxRecyclerViewHolder

@@ -25,7 +25,7 @@ namespace teltaRo.Android.Views.Media
 
         private void CreateUi()
         {
-            _rvEvents.Adapter = new EventAdapter(this, (IMvxAndroidBindingContext)BindingContext);
+            _rvEvents.Adapter = new EventAdapter(this, BindingContext);
         }
 
         private void GetReferences()

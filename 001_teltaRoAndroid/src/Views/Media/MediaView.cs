@@ -25,7 +25,7 @@ namespace teltaRo.Android.Views.Media
 
         private void CreateUi()
         {
-            var bindingContext = (IMvxAndroidBindingContext)BindingContext;
+            var bindingContext = BindingContext;
             _rvNews.Adapter = new NewsAdapter(this, bindingContext);
             _rvEvents.Adapter = new EventAdapter(this, bindingContext);
             _rvVideos.Adapter = new VideoAdapter(this, bindingContext);

@@ -25,7 +25,7 @@ namespace teltaRo.Android.Views.Media
 
         private void CreateUi()
         {
-            _rvNews.Adapter = new NewsAdapter(this, (IMvxAndroidBindingContext)BindingContext);
+            _rvNews.Adapter = new NewsAdapter(this, BindingContext);
         }
 
         private void GetReferences()

@@ -25,7 +25,7 @@ namespace teltaRo.Android.Views.Media
 
         private void CreateUi()
         {
-            _rvVideos.Adapter = new VideoAdapter(this, (IMvxAndroidBindingContext)BindingContext);
+            _rvVideos.Adapter = new VideoAdapter(this, BindingContext);
         }
 
         private void GetReferences()

@@ -51,7 +51,7 @@ namespace teltaRo.Android.Views.PatientsAndVisitors
             SupportActionBar.SetDisplayShowHomeEnabled(true);
             _toolbarTitle.Text = BaseViewModel.IsArabic ? "المرضى والغرف" : "Rooms & Suites";
 
-            _rvRooms.Adapter = new RoomsAndSuitesAdapter((IMvxAndroidBindingContext)BindingContext, ViewModel);
+            _rvRooms.Adapter = new RoomsAndSuitesAdapter(BindingContext, ViewModel);
         }
 
         public override bool OnSupportNavigateUp()

@@ -24,7 +24,7 @@ namespace teltaRo.Android.Views.Media.Articles
 
         private void CreateUi()
         {
-            _rvArticles.Adapter = new ArticlesViewAdapter((IMvxAndroidBindingContext)BindingContext, ViewModel, this);
+            _rvArticles.Adapter = new ArticlesViewAdapter(BindingContext, ViewModel, this);
         }
 
         private void GetReferences()
