@@ -47,7 +47,7 @@ namespace teltaRo.Android.Views.AboutUs
             if (BaseViewModel.IsArabic)
                 Window.DecorView.LayoutDirection = LayoutDirection.Rtl;
 
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 Window.SetStatusBarColor(global::Android.Graphics.Color.ParseColor("#00000000"));
                 var uiOptions = (StatusBarVisibility)SystemUiFlags.LightStatusBar;

@@ -36,7 +36,7 @@ namespace teltaRo.Android.Views.Achievements
                 Window.DecorView.LayoutDirection = LayoutDirection.Rtl;
             SetContentView(Resource.Layout.layout_settings);
 
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 Window.SetStatusBarColor(global::Android.Graphics.Color.ParseColor("#00000000"));
                 var uiOptions = (StatusBarVisibility)SystemUiFlags.LightStatusBar;

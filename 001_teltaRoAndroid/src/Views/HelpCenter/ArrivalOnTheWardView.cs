@@ -56,7 +56,7 @@ namespace teltaRo.Android.Views.HelpCenter
             SupportActionBar.SetDisplayShowHomeEnabled(true);
             _toolbarTitle.Text = ViewModel.TextSource.GetText("msgHelpCenter");
 
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 this.Window.SetStatusBarColor(global::Android.Graphics.Color.Transparent);
                 StatusBarVisibility visibility = (StatusBarVisibility)SystemUiFlags.LightStatusBar;

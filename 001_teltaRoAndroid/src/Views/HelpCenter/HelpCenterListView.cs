@@ -57,7 +57,7 @@ namespace teltaRo.Android.Views.HelpCenter
                 this.Window.DecorView.LayoutDirection = global::Android.Views.LayoutDirection.Rtl;
             }
 
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 this.Window.SetStatusBarColor(global::Android.Graphics.Color.Transparent);
                 StatusBarVisibility visibility = (StatusBarVisibility)SystemUiFlags.LightStatusBar;

@@ -47,7 +47,7 @@ namespace teltaRo.Android.Views.HelpCenter
             SupportActionBar.SetDisplayHomeAsUpEnabled(true);
             SupportActionBar.SetDisplayShowHomeEnabled(true);
 
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 this.Window.SetStatusBarColor(global::Android.Graphics.Color.Transparent);
                 StatusBarVisibility visibility = (StatusBarVisibility)SystemUiFlags.LightStatusBar;

@@ -46,7 +46,7 @@ namespace teltaRo.Android.Views.HelpCenter
             SetContentView(Resource.Layout.OtherServicesView);
             if (BaseViewModel.IsArabic)
                 Window.DecorView.LayoutDirection = LayoutDirection.Rtl;
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 Window.SetStatusBarColor(Color.Transparent);
                 StatusBarVisibility flags = (StatusBarVisibility)SystemUiFlags.LightStatusBar;

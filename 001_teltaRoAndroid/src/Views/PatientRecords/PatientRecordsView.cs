@@ -43,7 +43,7 @@ namespace teltaRo.Android.Views.PatientRecords
         {
             base.OnCreate(bundle);
             SetContentView(Resource.Layout.activity_patient_records);
-            if ((int)global::Android.OS.Build.VERSION.SdkInt >= 21)
+            if (global::Android.OS.Build.VERSION.SdkInt >= global::Android.OS.BuildVersionCodes.Lollipop)
             {
                 this.Window.SetStatusBarColor(global::Android.Graphics.Color.Transparent);
                 StatusBarVisibility uiOptions = StatusBarVisibility.Visible | (StatusBarVisibility)SystemUiFlags.LightStatusBar;
