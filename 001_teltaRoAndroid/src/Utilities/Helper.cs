@@ -49,8 +49,7 @@ namespace teltaRo.Android.Utilities
         
         public static int GetDipValue(float pixels)
         {
-            var left = (int)TypedValue.ApplyDimension(ComplexUnitType.Dip, pixels, CurrentActivity.Resources.DisplayMetrics);
-            return left;
+            return (int)TypedValue.ApplyDimension(ComplexUnitType.Dip, pixels, CurrentActivity.Resources.DisplayMetrics);
         }
 
         public static int GetDimension(int resid)

@@ -29,8 +29,7 @@ namespace teltaRo.Android.Views.AboutUs
             var itemBindingContext = new MvxAndroidBindingContext(parent.Context, BindingContext.LayoutInflaterHolder);
 
             var holderView = InflateViewForHolder(parent, viewType, itemBindingContext);
-            var vh = new AboutUsCSRViewHolder(holderView, itemBindingContext, _vm, _activity);
-            return vh;
+            return new AboutUsCSRViewHolder(holderView, itemBindingContext, _vm, _activity);
         }
 
         public override void OnBindViewHolder(AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder holder, int position)

@@ -160,8 +160,7 @@ namespace teltaRo.Android.Views.HelpCenter
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
             MvxAndroidBindingContext context = new MvxAndroidBindingContext(parent.Context, BindingContext.LayoutInflaterHolder);
-            var holder = new Service1ViewHolder(InflateViewForHolder(parent, viewType, context), context, _vm, _activity);
-            return holder;
+            return new Service1ViewHolder(InflateViewForHolder(parent, viewType, context), context, _vm, _activity);
         }
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
         {
@@ -210,8 +209,7 @@ namespace teltaRo.Android.Views.HelpCenter
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
             MvxAndroidBindingContext context = new MvxAndroidBindingContext(parent.Context, BindingContext.LayoutInflaterHolder);
-            var holder = new Service2ViewHolder(InflateViewForHolder(parent, viewType, context), context, _vm, _activity);
-            return holder;
+            return new Service2ViewHolder(InflateViewForHolder(parent, viewType, context), context, _vm, _activity);
         }
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
         {

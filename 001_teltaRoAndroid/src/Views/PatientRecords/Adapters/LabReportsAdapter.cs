@@ -29,9 +29,7 @@ namespace teltaRo.Android.Views.PatientRecords.Adapters
             var itemBindingContext = new MvxAndroidBindingContext(parent.Context, BindingContext.LayoutInflaterHolder);
 
             var itemView = InflateViewForHolder(parent, viewType, itemBindingContext);
-            var viewHolder = new LabReportsViewHolder(itemView, itemBindingContext, _vm, _activity);
-         
-            return viewHolder;
+            return new LabReportsViewHolder(itemView, itemBindingContext, _vm, _activity);
         }
 
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
