@@ -53,9 +53,9 @@ namespace teltaRo.Android
               {
                   var alneliaDeviceInfoDto = teltaRo.Core.CoreHelper.GetDeviceInfo();
                   alneliaDeviceInfoDto.ApiUrl = baseUrl;
-                  string text = JsonConvert.SerializeObject(alneliaDeviceInfoDto);
+                  string deviceInfoJson = JsonConvert.SerializeObject(alneliaDeviceInfoDto);
 
-                  return new ErrorAttachmentLog[] { ErrorAttachmentLog.AttachmentWithText(text, "Crash Report.txt") };
+                  return new ErrorAttachmentLog[] { ErrorAttachmentLog.AttachmentWithText(deviceInfoJson, "Crash Report.txt") };
               };
           }
 

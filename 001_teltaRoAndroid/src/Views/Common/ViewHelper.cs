@@ -197,14 +197,14 @@ namespace teltaRo.Android.Views.Common
                 textView.LayoutParameters = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.WrapContent) { BottomMargin = Helper.IsTabletDevice() ? Helper.dpToPx(10) : Helper.dpToPx(5) };
                 textView.Gravity = BaseViewModel.IsArabic ? GravityFlags.Right : GravityFlags.Left;
 
-                var v1 = CreateHeadingSeperator(context);
+                var separator = CreateHeadingSeperator(context);
 
                 var lView = new LinearLayout(context)
                 { LayoutParameters = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.WrapContent) { BottomMargin = Helper.IsTabletDevice() ? Helper.dpToPx(10) : Helper.dpToPx(5) },
                     Orientation = global::Android.Widget.Orientation.Vertical
                 };
                 lView.AddView(textView);
-                lView.AddView(v1);
+                lView.AddView(separator);
                 contentView = lView;
             }
             else if (content.Type == ContentType.File)

@@ -111,7 +111,7 @@ namespace teltaRo.Android.Views.HealthInformation
                         i++; // Skip next in next loop
                     }
 
-                    var _c = new DocumentControl(_activity, firstItem, item =>
+                    var firstControl = new DocumentControl(_activity, firstItem, item =>
                     {
                         if (!string.IsNullOrEmpty(item.Details))
                         {
@@ -119,11 +119,11 @@ namespace teltaRo.Android.Views.HealthInformation
                         }
                     });
 
-                    _llRow.AddView(_c);
+                    _llRow.AddView(firstControl);
                     if (secondItem != null)
                     {
 
-                        var c_ = new DocumentControl(_activity, secondItem, item =>
+                        var secondControl = new DocumentControl(_activity, secondItem, item =>
                         {
                             if (!string.IsNullOrEmpty(item.Details))
                             {
@@ -132,7 +132,7 @@ namespace teltaRo.Android.Views.HealthInformation
 
 
                         });
-                        _llRow.AddView(c_);
+                        _llRow.AddView(secondControl);
 
                     }
                     Rows.Add(_llRow);

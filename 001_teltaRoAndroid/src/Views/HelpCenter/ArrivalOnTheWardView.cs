@@ -161,10 +161,10 @@ namespace teltaRo.Android.Views.HelpCenter
         public override void OnBindViewHolder(AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder holder, int position)
         {
             base.OnBindViewHolder(holder, position);
-            var item = holder as ArrivalOnTheWardViewHolder;
+            var viewHolder = holder as ArrivalOnTheWardViewHolder;
             var heading = (ArrivalWardHeadingDto)GetItem(position);
-            item.DataContext = heading;
-            item.ConfigureViewHolder(heading);
+            viewHolder.DataContext = heading;
+            viewHolder.ConfigureViewHolder(heading);
         }
 
 

@@ -165,10 +165,10 @@ namespace teltaRo.Android.Views.HelpCenter
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
         {
             base.OnBindViewHolder(holder, position);
-            var GuidelinesViewHolder = holder as Service1ViewHolder;
+            var viewHolder = holder as Service1ViewHolder;
             var item = GetItem(position) as OtherServiceDto;
-            GuidelinesViewHolder.DataContext = item;
-            GuidelinesViewHolder.ConfigureViewHolder(item);
+            viewHolder.DataContext = item;
+            viewHolder.ConfigureViewHolder(item);
         }
     }
     public class Service1ViewHolder : MvxRecyclerViewHolder
@@ -214,10 +214,10 @@ namespace teltaRo.Android.Views.HelpCenter
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
         {
             base.OnBindViewHolder(holder, position);
-            var GuidelinesViewHolder = holder as Service2ViewHolder;
+            var viewHolder = holder as Service2ViewHolder;
             var item = GetItem(position) as OtherServiceDto;
-            GuidelinesViewHolder.DataContext = item;
-            GuidelinesViewHolder.ConfigureViewHolder(item);
+            viewHolder.DataContext = item;
+            viewHolder.ConfigureViewHolder(item);
         }
     }
     public class Service2ViewHolder : MvxRecyclerViewHolder

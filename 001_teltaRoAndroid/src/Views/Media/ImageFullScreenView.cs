@@ -69,13 +69,13 @@ namespace teltaRo.Android.Views.Media
 
         private void CreateUi()
         {
-            var resolve = Resolver.CurrentResolver.Resolve<IMvxMessenger>();
-            resolve.Publish(new BackgroundActivityMessage(this) {IsActive = true, MessageType = MessageType.Data});
+            var messenger = Resolver.CurrentResolver.Resolve<IMvxMessenger>();
+            messenger.Publish(new BackgroundActivityMessage(this) {IsActive = true, MessageType = MessageType.Data});
             _imageBitmap = Helper.GetImageBitmapFromUrl(ViewModel.ImageUrl);
             _imgFullScreen.SetImageBitmap(_imageBitmap);
             _mAttacher = new PhotoViewAttacher(_imgFullScreen);
             _mAttacher.Update();
-            resolve.Publish(new BackgroundActivityMessage(this) {IsActive = false});
+            messenger.Publish(new BackgroundActivityMessage(this) {IsActive = false});
             if (ViewModel.IsSingleImage)
             {
                 _btnNext.Visibility = ViewStates.Gone;

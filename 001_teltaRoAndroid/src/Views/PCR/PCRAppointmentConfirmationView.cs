@@ -58,8 +58,8 @@ namespace teltaRo.Android.Views.PCR
             _toolbarTitle.Text = ViewModel.TextSource.GetText("msgAppointment");
 
 
-            var medicalService = ViewModel.PcrTest;
-            var time = medicalService.Date.ToString("MMMM dd") + " " + ViewModel.TextSource.GetText("msgAt") + " " + medicalService.Date.ToString("hh:mm tt");
+            var pcrTest = ViewModel.PcrTest;
+            var time = pcrTest.Date.ToString("MMMM dd") + " " + ViewModel.TextSource.GetText("msgAt") + " " + pcrTest.Date.ToString("hh:mm tt");
             _lblTime.Text = time;
 
             btnDone.Text = ViewModel.TextSource.GetText("msgDone");

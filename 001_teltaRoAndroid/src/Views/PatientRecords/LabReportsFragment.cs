@@ -30,10 +30,10 @@ namespace teltaRo.Android.Views.PatientRecords
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
-            var ignored = this.BindingInflate(Resource.Layout.layout_rv, container, false);
+            var view = this.BindingInflate(Resource.Layout.layout_rv, container, false);
 
             _token = ViewModel.WeakSubscribe(ViewModelPropertyChanged);
-            return ignored;
+            return view;
         }
 
         public override void OnViewCreated(View view, Bundle savedInstanceState)

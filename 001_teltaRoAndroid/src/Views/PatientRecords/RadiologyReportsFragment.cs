@@ -35,9 +35,9 @@ namespace teltaRo.Android.Views.PatientRecords
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
-            var ignored = this.BindingInflate(Resource.Layout.fragment_radiology_reports, container, false);
+            var view = this.BindingInflate(Resource.Layout.fragment_radiology_reports, container, false);
             _token = ViewModel.WeakSubscribe(ViewModelPropertyChanged);
-            return ignored;
+            return view;
         }
 
         public override void OnViewCreated(View view, Bundle savedInstanceState)
