@@ -20,7 +20,7 @@ public static class PermissionHelper
                     status = await Permissions.RequestAsync<TPermission>();
                     if (status != PermissionStatus.Granted && !Permissions.ShouldShowRationale<TPermission>())
                         break;
-                } while (status != PermissionStatus.Granted && promptUntilYes && status != PermissionStatus.Granted);
+                } while (status != PermissionStatus.Granted && promptUntilYes);
             }
 
             return status == PermissionStatus.Granted;
