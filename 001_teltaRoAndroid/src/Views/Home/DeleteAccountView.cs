@@ -29,7 +29,7 @@ namespace teltaRo.Android.Views.Home
         {
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.DeleteAccountView);
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 Window.SetStatusBarColor(global::Android.Graphics.Color.Transparent);
                 StatusBarVisibility statusBarVisibility = (StatusBarVisibility)SystemUiFlags.LightStatusBar;

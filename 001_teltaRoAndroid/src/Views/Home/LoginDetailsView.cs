@@ -31,7 +31,7 @@ namespace teltaRo.Android.Views.Home
             {
                 Window.DecorView.LayoutDirection = global::Android.Views.LayoutDirection.Rtl;
             }
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 Window.SetStatusBarColor(Color.Transparent);
                 var flags = global::Android.Views.StatusBarVisibility.LightStatusBar;

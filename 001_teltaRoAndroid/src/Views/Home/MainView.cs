@@ -114,7 +114,7 @@ namespace teltaRo.Android.Views.Home
         {
             #region Status bar translucency
 
-            if ((int)global::Android.OS.Build.VERSION.SdkInt >= 21)
+            if (global::Android.OS.Build.VERSION.SdkInt >= global::Android.OS.BuildVersionCodes.Lollipop)
             {
                 Window.SetStatusBarColor(Color.Transparent);
                 StatusBarVisibility flags = (StatusBarVisibility)SystemUiFlags.LightStatusBar;

@@ -47,7 +47,7 @@ namespace teltaRo.Android.Views.Home
             {
                 Window.DecorView.LayoutDirection = global::Android.Views.LayoutDirection.Rtl;
             }
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 Window.SetStatusBarColor(global::Android.Graphics.Color.Transparent);
                 StatusBarVisibility statusBarVisibility = (StatusBarVisibility)SystemUiFlags.LightStatusBar;

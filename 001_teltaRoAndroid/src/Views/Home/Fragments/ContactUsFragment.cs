@@ -96,7 +96,7 @@ namespace teltaRo.Android.Views.Home.Fragments
             SetSupportActionBar(_toolbar);
             SupportActionBar.SetDisplayHomeAsUpEnabled(true);
             SupportActionBar.SetDisplayShowHomeEnabled(true);
-            if ((int)global::Android.OS.Build.VERSION.SdkInt >= 21)
+            if (global::Android.OS.Build.VERSION.SdkInt >= global::Android.OS.BuildVersionCodes.Lollipop)
             {
                 Window.SetStatusBarColor(global::Android.Graphics.Color.Transparent);
                 StatusBarVisibility statusBarVisible = (StatusBarVisibility)SystemUiFlags.LightStatusBar;
