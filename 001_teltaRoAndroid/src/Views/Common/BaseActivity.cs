@@ -18,7 +18,7 @@ namespace teltaRo.Android.Views.Common
         private MvxSubscriptionToken _messageToken;
 
         protected bool IsFirstTimeLaunch { get; set; } = true;
-        protected bool initialLoading = true, gy = true, isFirst = true;
+        protected bool initialLoading = true, isFirstLoad = true, isFirst = true;
 
         public new IMvxAndroidBindingContext BindingContext => (IMvxAndroidBindingContext)base.BindingContext;
 

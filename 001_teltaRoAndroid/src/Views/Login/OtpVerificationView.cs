@@ -52,10 +52,10 @@ namespace teltaRo.Android.Views.Login
         protected override void OnResume()
         {
             base.OnResume();
-            if (gy)
+            if (isFirstLoad)
             {
                 ViewModel.LoadCommand.Execute();
-                gy = false;
+                isFirstLoad = false;
             }
         }
         void GetRefs()

@@ -73,7 +73,7 @@ namespace teltaRo.Android.Views.PCR
         private RadioButton _rbKNet;
         private RadioButton _rbCreditCard;
         private DatePickerDialog _datePickerDialog;
-        private DatePickerDialog _datePickerDialog1;
+        private DatePickerDialog _dobDatePickerDialog;
         public DatePicker dp;
         private Button btnsubmitform;
         private MvxSpinner spnPcrType;
@@ -208,7 +208,7 @@ namespace teltaRo.Android.Views.PCR
 
 
 
-            _datePickerDialog1 = new DatePickerDialog(this, new EventHandler<DatePickerDialog.DateSetEventArgs>((object sender, DatePickerDialog.DateSetEventArgs args) =>
+            _dobDatePickerDialog = new DatePickerDialog(this, new EventHandler<DatePickerDialog.DateSetEventArgs>((object sender, DatePickerDialog.DateSetEventArgs args) =>
             {
 
                 string date = args.Date.ToString("dd/MM/yyyy");
@@ -229,7 +229,7 @@ namespace teltaRo.Android.Views.PCR
 
             edtxtDob.Click += delegate
             {
-                _datePickerDialog1.Show();
+                _dobDatePickerDialog.Show();
             };
 
 
