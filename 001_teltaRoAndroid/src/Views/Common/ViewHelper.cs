@@ -216,7 +216,7 @@ namespace teltaRo.Android.Views.Common
 
                 var imageView = new ImageView(Helper.CurrentActivity);
 
-                imageView.LayoutParameters = Helper.IsTabletDevice() ? new LinearLayout.LayoutParams(Helper.dpToPx(200), Helper.dpToPx(200)) { BottomMargin = Helper.dpToPx(10) } : new LinearLayout.LayoutParams(Helper.dpToPx(150), Helper.dpToPx(150)) { BottomMargin = Helper.IsTabletDevice() ? Helper.dpToPx(10) : Helper.dpToPx(5) };
+                imageView.LayoutParameters = Helper.IsTabletDevice() ? new LinearLayout.LayoutParams(Helper.dpToPx(200), Helper.dpToPx(200)) { BottomMargin = Helper.dpToPx(10) } : new LinearLayout.LayoutParams(Helper.dpToPx(150), Helper.dpToPx(150)) { BottomMargin = Helper.dpToPx(5) };
 
                 LinearLayout.LayoutParams lpp = (LinearLayout.LayoutParams)imageView.LayoutParameters;
                 lpp.Gravity = GravityFlags.Center;
